@@ -185,13 +185,8 @@ namespace TORSATRA.Framework
 		/// <param name="args">The arguments to format the trace message.</param>
 		public static void TraceError(string message, params object[] args)
 		{
-			// Every error trace also throws, so callers never continue after TraceError or
-			// LogException.
 			traceSource.TraceEvent(TraceEventType.Error, eventID++, message, args);
 			traceSource.Flush();
-			// The message is formatted with the same arguments used for the trace so the exception
-			// text matches the logged text.
-			throw new TORSATRAException(string.Format(message, args));
 		}
 
 		/// <summary>
@@ -202,7 +197,6 @@ namespace TORSATRA.Framework
 		{
 			traceSource.TraceEvent(TraceEventType.Error, eventID++, message);
 			traceSource.Flush();
-			throw new TORSATRAException(message);
 		}
 
 		/// <summary>
@@ -211,8 +205,7 @@ namespace TORSATRA.Framework
 		/// <param name="e">Exception to be traced.</param>
 		public static void LogException(Exception e)
 		{
-			// The full exception text, including the stack trace, is logged and then rethrown
-			// wrapped in a new TORSATRAException.
+			// The full exception text, including the stack trace, is logged; nothing is rethrown.
 			TraceError(e.ToString());
 		}
 		#endregion Public Methods

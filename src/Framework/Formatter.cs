@@ -648,8 +648,8 @@ namespace TORSATRA.Framework
 				int max = 0;
 				if (limits.Length == 1)
 				{
-					// Letters map to 1-based positions offset from 'A', so 'A' gives min 0 and the
-					// loop below starts at bit -1.
+					// Letters map to 1-based positions offset from 'A', so 'A' gives min 1 and sets
+					// bit 0.
 					result &= CharStringToInteger(limits[0], out min);
 					result &= CharStringToInteger(limits[0], out max);
 				}
@@ -880,9 +880,9 @@ namespace TORSATRA.Framework
 			value = 0;
 			if (text.Length > 0)
 			{
-				// Only the first character is used, and any character gives success: 'A' gives 0,
-				// and lowercase or digits give values outside 0-25.
-				value = (int) text.ToCharArray()[0] - 'A';
+				// Only the first character is used, and any character gives success: 'A' gives 1,
+				// and lowercase or digits give values outside 1-26.
+				value = (int) text.ToCharArray()[0] - 'A' + 1;
 				return true;
 			}
 			return false;

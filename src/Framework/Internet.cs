@@ -58,10 +58,10 @@ namespace TORSATRA.Framework {
         /// <param name="url">The web address to display.</param>
         /// <returns>True, if the default web browser is launched.</returns>
         public static bool LaunchBrowser(string url) {
-            // Only http and https addresses reach Process.Start, so other strings are never
-            // launched.
+            // Only http and https addresses reach the desktop's handler, so other strings are
+            // never launched.
             if (IsInternetURL(url)) {
-                Process.Start(url);
+                OpenWithShell(url);
                 return true;
             }
             return false;
@@ -97,8 +97,20 @@ namespace TORSATRA.Framework {
                 emailAddress,
                 subject,
                 body);
-            Process.Start(target);
+            OpenWithShell(target);
 
+        }
+
+        /// <summary>
+        /// Hands an address to the desktop's default handler. Mono's Process.Start of an address
+        /// does not reach the handler on Linux, so there xdg-open, the desktop's opener, gets it.
+        /// </summary>
+        private static void OpenWithShell(string target) {
+            if (Environment.OSVersion.Platform == PlatformID.Unix) {
+                Process.Start("xdg-open", "\"" + target + "\"");
+            } else {
+                Process.Start(target);
+            }
         }
 
         /// <summary>

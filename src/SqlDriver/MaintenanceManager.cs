@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
 using TORSATRA.Framework;
+using Localization = TORSATRA.Framework.Localization;
 using System.Windows.Forms;
 using Microsoft.Win32;
 

@@ -5,7 +5,6 @@ namespace TORSATRA.SqlDriver
     using System.Management;
 
     using TORSATRA.Framework;
-	using TORSATRA.Framework.Data;
 
     using Microsoft.Win32;
 

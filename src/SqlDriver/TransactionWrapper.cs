@@ -1,5 +1,6 @@
 namespace TORSATRA.SqlDriver {
 	using System;
+	using TORSATRA.Framework;
 
 	/// <summary>
 	/// Nests transactions on one thread: only the outermost wrapper creates the TransactionScope,

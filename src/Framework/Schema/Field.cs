@@ -39,8 +39,8 @@ namespace TORSATRA.Framework.Schema
 		/// </summary>
 		public readonly Type Type;
 		/// <summary>
-		/// The initializer is overwritten by every constructor. Only the full overload and the
-		/// seven-argument overload let a field be non-nullable.
+		/// The initializer is overwritten by every constructor. Only the overloads that take an
+		/// allowDBNull argument let a field be non-nullable.
 		/// </summary>
 		public readonly bool AllowDBNull = true;
 		public readonly bool IsForeignKeyMember;
@@ -120,6 +120,75 @@ namespace TORSATRA.Framework.Schema
 		/// <param name="isPrimaryKeyMember">Specifies whether the field is part of a primary key definition.</param>
 		public Field(string tableName, string name, SqlDbType sqlDbType, Type type, bool allowDBNull, bool isForeignKeyMember, bool isPrimaryKeyMember)
 			: this(tableName, name, sqlDbType, type, 0, allowDBNull, isForeignKeyMember, isPrimaryKeyMember)
+		{ }
+
+
+		/// <summary>
+		/// Partial constructor...for special cases
+		/// </summary>
+		/// <param name="tableName">Table name.</param>
+		/// <param name="name">Field name.</param>
+		/// <param name="sqlDbType">SQL data type.</param>
+		/// <param name="type">CLR data type.</param>
+		/// <param name="length">Field length.</param>
+		/// <param name="allowDBNull">Specifies whether the field is nullable or not.</param>
+		/// <param name="isForeignKeyMember">Specifies whether the field is part of the parent's foreign key definition.</param>
+		public Field(string tableName, string name, SqlDbType sqlDbType, Type type, int length, bool allowDBNull, bool isForeignKeyMember)
+			: this(tableName, name, sqlDbType, type, length, allowDBNull, isForeignKeyMember, false)
+		{ }
+
+
+		/// <summary>
+		/// Partial constructor...for special cases
+		/// </summary>
+		/// <param name="tableName">Table name.</param>
+		/// <param name="name">Field name.</param>
+		/// <param name="sqlDbType">SQL data type.</param>
+		/// <param name="type">CLR data type.</param>
+		/// <param name="length">Field length.</param>
+		/// <param name="allowDBNull">Specifies whether the field is nullable or not.</param>
+		public Field(string tableName, string name, SqlDbType sqlDbType, Type type, int length, bool allowDBNull)
+			: this(tableName, name, sqlDbType, type, length, allowDBNull, false, false)
+		{ }
+
+
+		/// <summary>
+		/// Partial constructor...for special cases
+		/// </summary>
+		/// <param name="tableName">Table name.</param>
+		/// <param name="name">Field name.</param>
+		/// <param name="sqlDbType">SQL data type.</param>
+		/// <param name="type">CLR data type.</param>
+		/// <param name="length">Field length.</param>
+		public Field(string tableName, string name, SqlDbType sqlDbType, Type type, int length)
+			: this(tableName, name, sqlDbType, type, length, true, false, false)
+		{ }
+
+
+		/// <summary>
+		/// Partial constructor...for special cases
+		/// </summary>
+		/// <param name="tableName">Table name.</param>
+		/// <param name="name">Field name.</param>
+		/// <param name="sqlDbType">SQL data type.</param>
+		/// <param name="type">CLR data type.</param>
+		/// <param name="allowDBNull">Specifies whether the field is nullable or not.</param>
+		/// <param name="isForeignKeyMember">Specifies whether the field is part of the parent's foreign key definition.</param>
+		public Field(string tableName, string name, SqlDbType sqlDbType, Type type, bool allowDBNull, bool isForeignKeyMember)
+			: this(tableName, name, sqlDbType, type, 0, allowDBNull, isForeignKeyMember, false)
+		{ }
+
+
+		/// <summary>
+		/// Partial constructor...for special cases
+		/// </summary>
+		/// <param name="tableName">Table name.</param>
+		/// <param name="name">Field name.</param>
+		/// <param name="sqlDbType">SQL data type.</param>
+		/// <param name="type">CLR data type.</param>
+		/// <param name="allowDBNull">Specifies whether the field is nullable or not.</param>
+		public Field(string tableName, string name, SqlDbType sqlDbType, Type type, bool allowDBNull)
+			: this(tableName, name, sqlDbType, type, 0, allowDBNull, false, false)
 		{ }
 
 

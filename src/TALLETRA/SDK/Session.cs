@@ -3,8 +3,6 @@ using System.Data.SqlTypes;
 using System.Windows.Forms;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
-using TORSATRA.SqlDriver.Attributes;
-using TORSATRA.SqlDriver.Sql;
 using TORSATRA.TALLETRA.SDK.Exceptions;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo;
@@ -18,6 +16,7 @@ using TORSATRA.TALLETRA.SDK.BusinessEntities.ReportInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Misc;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo;
+using TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo.DataManager;
 
 namespace TORSATRA.TALLETRA.SDK
 {
@@ -71,6 +70,7 @@ namespace TORSATRA.TALLETRA.SDK
 			salesTaxGroupDataManager 		= new SalesTaxGroupDataManager();
 			paymentTermDataManager 			= new PaymentTermDataManager();
 			tenderDataManager 				= new TenderDataManager();
+			tenderEntryDataManager 			= new TenderEntryDataManager();
 		}
 
 		#endregion
@@ -146,6 +146,7 @@ namespace TORSATRA.TALLETRA.SDK
 		// Information and operations on tenders.
 		PaymentTermDataManager				paymentTermDataManager;
 		TenderDataManager					tenderDataManager;
+		TenderEntryDataManager				tenderEntryDataManager;
 
 		#endregion
 
@@ -177,7 +178,7 @@ namespace TORSATRA.TALLETRA.SDK
 				// that connection string in place even though the call throws.
 				if(IsDisposed == false)
 				{
-					ConnectionManager.SetConnectionString(connectionString);
+					Sql.ConnectionManager.SetConnectionString(connectionString);
 
 					// Check to ensure we are connecting to the right type of database schema.
 					SoftwareVersionDataManager dataManager	= new SoftwareVersionDataManager();
@@ -220,7 +221,7 @@ namespace TORSATRA.TALLETRA.SDK
 				// on this path; afterwards the session is disposed and cannot reconnect.
 				if(IsDisposed == false)
 				{
-					ConnectionManager.ReleaseConnection();
+					Sql.ConnectionManager.ReleaseConnection();
 					Dispose(false);
 				}
 				else
@@ -359,9 +360,10 @@ namespace TORSATRA.TALLETRA.SDK
 				salesTaxGroupDataManager					= null;
 				paymentTermDataManager						= null;
 				tenderDataManager							= null;
+				tenderEntryDataManager						= null;
 				
 				// Destroy database context and allow the user to open a new database.
-				ConnectionManager.ReleaseConnection();
+				Sql.ConnectionManager.ReleaseConnection();
 
 				databaseManager								= null;
 			}
@@ -685,6 +687,14 @@ namespace TORSATRA.TALLETRA.SDK
 			get
 			{
 				return tenderDataManager;
+			}
+		}
+
+		public TenderEntryDataManager TenderEntryDataManager
+		{
+			get
+			{
+				return tenderEntryDataManager;
 			}
 		}
 

@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using TORSATRA.Framework;
-using TORSATRA.Framework.Data;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo;
-using TORSATRA.TALLETRA.SDK.DataTypes;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Reporting;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 {

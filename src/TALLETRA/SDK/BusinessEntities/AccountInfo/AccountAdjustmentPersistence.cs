@@ -6,16 +6,16 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 
 	using TORSATRA;
 	using TORSATRA.Framework;
-	using TORSATRA.Framework.Data;
 	using TORSATRA.SqlDriver;
 	using TORSATRA.TALLETRA.SDK;
 	using TORSATRA.TALLETRA.SDK.Schema;
-	using TORSATRA.TALLETRA.SDK.Decorators;
 	using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 	using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
 	using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
 
 	using AccountAdjustmentSchema = TORSATRA.TALLETRA.SDK.Schema.AccountAdjustment;
+	using Customer = TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo.Customer;
+	using AppUser = TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo.AppUser;
 
 	/// <summary>
 	/// Provides Peristence services for the <see cref="AccountAdjustment"/> class.

@@ -7,6 +7,7 @@ using TORSATRA.TALLETRA.SDK;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo;
+using View = TORSATRA.TALLETRA.SDK.Schema.View;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 {

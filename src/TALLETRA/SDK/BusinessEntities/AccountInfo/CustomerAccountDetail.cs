@@ -5,6 +5,7 @@ using TORSATRA.Framework.Schema;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
+using Customer = TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo.Customer;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 {

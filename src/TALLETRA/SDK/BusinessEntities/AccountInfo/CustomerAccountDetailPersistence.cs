@@ -8,6 +8,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 	using TORSATRA.TALLETRA.SDK.Schema;
 	using TORSATRA.Framework;
 	using TORSATRA.SqlDriver;
+	using Customer = TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo.Customer;
 
 	/// <summary>
 	/// Loads rows of the CustomerAccountDetail view; there is no save path, so the entities are

@@ -1,12 +1,8 @@
 using System;
 
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.ChartInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.InsuranceInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.LetterInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
-using LocationModel = TORSATRA.TALLETRA.SDK.BusinessEntities.Base.LocationInfo.Location;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.SqlDriver;
 

@@ -1,8 +1,6 @@
 using System.Data;
 using TORSATRA.Framework;
-using TORSATRA.Framework.Data;
 using TORSATRA.SqlDriver;
-using TORSATRA.TALLETRA.SDK.DataTypes;
 using TORSATRA.TALLETRA.SDK.Schema.View;
 
 using TORSATRA.TALLETRA.SDK.Schema;

@@ -8,12 +8,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 	using TORSATRA.TALLETRA.SDK.BusinessEntities;
 	using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 	using TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo;
-	using TORSATRA.TALLETRA.SDK.BusinessEntities.TicketInfo;
 	using TORSATRA.TALLETRA.SDK.Schema;
 	using TORSATRA.Framework;
 	using TORSATRA.Framework.Localization;
 	using TORSATRA.SqlDriver;
-	using TORSATRA.StandardLibrary;
+	using TenderEntry = TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo.TenderEntry;
 
 	/// <summary>
 	/// Data manager for customer payments together with their applied payment entries and tender

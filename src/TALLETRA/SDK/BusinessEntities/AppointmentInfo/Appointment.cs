@@ -3,15 +3,13 @@ using System.Collections.Generic;
 
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.PlanInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.BillingInfo;
 using System.Xml.Serialization;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
+using Resource = TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo.Resource;
 
-using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo.History;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

@@ -5,6 +5,7 @@ using TORSATRA.Framework.Schema;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo;
+using Item = TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo.Item;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

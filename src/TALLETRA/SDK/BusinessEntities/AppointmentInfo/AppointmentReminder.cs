@@ -2,12 +2,8 @@ using System;
 using System.Data.SqlTypes;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
-using TORSATRA.SqlDriver.Attributes;
-using TORSATRA.SqlDriver.Sql;
 using TORSATRA.TALLETRA.SDK.Exceptions;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Security;
-using RuleCategories = TORSATRA.TALLETRA.SDK.BusinessEntities.Security.RuleCategories;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo

@@ -3,8 +3,8 @@ using System.Data;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK.Schema;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Views;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
+using Provider = TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo.Provider;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

@@ -4,7 +4,6 @@ using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.InsuranceInfo;
 
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo

@@ -9,7 +9,6 @@ using TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.EventHandlers;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

@@ -9,7 +9,8 @@ using TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.EventHandlers;
+using Customer = TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo.Customer;
+using Contact = TORSATRA.TALLETRA.SDK.BusinessEntities.Base.Contact;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

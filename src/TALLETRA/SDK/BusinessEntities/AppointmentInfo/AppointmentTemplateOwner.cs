@@ -3,13 +3,10 @@ using System.Data.SqlTypes;
 using System.Transactions;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
-using TORSATRA.SqlDriver.Attributes;
-using TORSATRA.SqlDriver.Sql;
 using TORSATRA.TALLETRA.SDK.Exceptions;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Security;
-using RuleCategories = TORSATRA.TALLETRA.SDK.BusinessEntities.Security.RuleCategories;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
+using Resource = TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo.Resource;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

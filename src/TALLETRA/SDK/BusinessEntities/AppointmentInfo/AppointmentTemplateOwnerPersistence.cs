@@ -4,13 +4,12 @@ using System.Data.SqlClient;
 
 using TORSATRA.TALLETRA.SDK;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.BillingInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.PlanInfo;
 
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
+using Resource = TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo.Resource;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 {

@@ -1,6 +1,5 @@
 using System;
 using TORSATRA.Framework;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Interface;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 {

@@ -9,7 +9,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 	using TORSATRA.Framework;
 	using TORSATRA.Framework.Localization;
 	using TORSATRA.SqlDriver;
-	using TORSATRA.StandardLibrary;
 
 	/// <summary>
 	/// Data manager for contacts; each call opens its own connection and disposes it before

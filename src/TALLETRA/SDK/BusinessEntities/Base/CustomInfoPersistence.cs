@@ -1,7 +1,6 @@
 using System.Data;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
-using TORSATRA.Exceptions;
 
 using TORSATRA.TALLETRA.SDK.Schema;
 

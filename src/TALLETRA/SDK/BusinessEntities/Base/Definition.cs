@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Drawing;
 
-using TORSATRA.SDK;
-using TORSATRA.SDK.ServiceProvider.ReferenceProvider;
 using TORSATRA.Framework;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base

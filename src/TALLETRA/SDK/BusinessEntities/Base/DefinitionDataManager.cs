@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.EventHandlers;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.SqlDriver;

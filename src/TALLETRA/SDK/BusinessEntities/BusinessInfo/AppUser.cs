@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
-using TORSATRA.Exceptions;
 
-using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 

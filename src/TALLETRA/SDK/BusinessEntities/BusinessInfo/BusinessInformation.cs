@@ -1,5 +1,4 @@
 using System;
-using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo

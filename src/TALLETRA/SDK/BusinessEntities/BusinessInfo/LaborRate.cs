@@ -1,7 +1,6 @@
 using System;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
-using TORSATRA.Exceptions;
 
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities;

@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
-using TORSATRA.TALLETRA.SDK.Schema;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Appointment;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Scheduling;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 

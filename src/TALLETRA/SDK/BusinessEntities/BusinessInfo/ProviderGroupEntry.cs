@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.Resources;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 #endregion

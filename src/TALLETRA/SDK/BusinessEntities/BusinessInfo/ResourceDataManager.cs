@@ -6,7 +6,6 @@ using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 
 using TORSATRA.TALLETRA.SDK.Schema;
-using TORSATRA.Core.Util;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using ResourceTable = TORSATRA.TALLETRA.SDK.Schema.Resource;
 

@@ -1,6 +1,5 @@
 using System.Data;
 using TORSATRA.Framework;
-using TORSATRA.Framework.Data;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK.Schema;
 

@@ -1,11 +1,8 @@
 using System;
-using TORSATRA.TALLETRA.SDK.Schema;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Appointment;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.GeneralInfo;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using TORSATRA.Exceptions;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK.Schema;

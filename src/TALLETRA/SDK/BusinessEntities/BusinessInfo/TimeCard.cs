@@ -1,6 +1,5 @@
 using System;
 
-using TORSATRA.Core.Util;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.ReportInfo;
 

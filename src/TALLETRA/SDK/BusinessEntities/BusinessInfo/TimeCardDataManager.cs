@@ -5,7 +5,6 @@ using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 
 using TORSATRA.TALLETRA.SDK.Schema;
-using TORSATRA.Core.Util;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo

@@ -1,16 +1,11 @@
 using System.Collections.Generic;
 using System.Data;
 
-using TORSATRA.Core.Util;
 using TORSATRA.SqlDriver;
 using TORSATRA.Framework;
 
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.ReportInfo;
-using TORSATRA.TALLETRA.SDK.QueryLanguage.Base;
-using TORSATRA.TALLETRA.SDK.QueryLanguage.Expressions;
-using TORSATRA.TALLETRA.SDK.QueryLanguage.Builder;
-using TORSATRA.TALLETRA.SDK.Schema;
 using ConfigurationTable = TORSATRA.TALLETRA.SDK.Schema.Configuration;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Configuration

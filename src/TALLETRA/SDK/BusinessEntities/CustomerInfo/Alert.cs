@@ -1,7 +1,6 @@
 using System;
 using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Interface;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 {

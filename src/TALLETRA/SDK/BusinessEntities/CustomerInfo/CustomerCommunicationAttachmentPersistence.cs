@@ -5,7 +5,6 @@ using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo;
-using TORSATRA.TALLETRA.SDK.DataAccess;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 {

@@ -4,6 +4,8 @@ using TORSATRA.SqlDriver;
 using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
+using Definition = TORSATRA.TALLETRA.SDK.BusinessEntities.Base.Definition;
+using CustomInfo = TORSATRA.TALLETRA.SDK.BusinessEntities.Base.CustomInfo;
 
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo

@@ -1,5 +1,4 @@
 using TORSATRA.SqlDriver;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.BuildIt2AccessLayer;
 using TORSATRA.Framework;
 using System.Data;
 using System.Data.SqlTypes;

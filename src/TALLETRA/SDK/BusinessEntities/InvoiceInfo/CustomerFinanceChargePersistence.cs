@@ -4,7 +4,6 @@ using System.Data;
 using System.Collections.Generic;
 
 using TORSATRA.Framework;
-using TORSATRA.Framework.Data;
 using TORSATRA.SqlDriver;
 
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using TORSATRA.SqlDriver;
-using TORSATRA.TALLETRA.SDK.Events;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo;
 using TORSATRA.Framework;

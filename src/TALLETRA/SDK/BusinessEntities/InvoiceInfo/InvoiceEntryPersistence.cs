@@ -6,6 +6,8 @@ using TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
+using Item = TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo.Item;
+using Provider = TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo.Provider;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 {

@@ -5,6 +5,7 @@ using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo;
+using SalesTax = TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo.SalesTax;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 {

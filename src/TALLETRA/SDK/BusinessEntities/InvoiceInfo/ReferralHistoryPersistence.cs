@@ -5,13 +5,10 @@ using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.CategoryInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomFieldInfo;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.PayerInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.ProviderInfo;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.TreatmentPlanningInfo;
 using ReferralHistoryColumns = TORSATRA.TALLETRA.SDK.Schema.ReferralHistory;
+using Customer = TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo.Customer;
+using Contact = TORSATRA.TALLETRA.SDK.BusinessEntities.Base.Contact;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 {

@@ -2,7 +2,6 @@ using System;
 using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK;
 using TORSATRA.SqlDriver;
-using TORSATRA.TALLETRA.SDK.Events;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 
 

@@ -4,7 +4,6 @@ using TORSATRA.TALLETRA.SDK.Schema;
 using TORSATRA.TALLETRA.SDK.BusinessEntities;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo;
-using TORSATRA.BusinessObjects;
 using TORSATRA.Framework;
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo {
     /// <summary>

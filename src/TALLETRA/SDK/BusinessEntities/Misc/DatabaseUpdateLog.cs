@@ -1,5 +1,4 @@
 using System;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.BuildIt2AccessLayer;
 using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Misc;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;

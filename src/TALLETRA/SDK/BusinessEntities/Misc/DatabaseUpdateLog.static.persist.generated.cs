@@ -32,7 +32,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc {
                 CommandWrapper command = Sql.CreateCommand(sql, connection);
                 command.AddParameter("@id", SqlDbType.Int).Value = id;
 
-                CachedDataSet cds = Sql.ExecuteDataSet(command);
+                DataSet cds = Sql.ExecuteDataSet(command);
 
                 DataRow row = Sql.GetSingleRow(cds);
                 
@@ -53,7 +53,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc {
             string sql = "SELECT * FROM [DatabaseUpdateLog]";
             CommandWrapper command = Sql.CreateCommand(sql, connection);
 
-            CachedDataSet cds = Sql.ExecuteDataSet(command);
+            DataSet cds = Sql.ExecuteDataSet(command);
 
             DataTable table = Sql.GetSingleTable(cds);
             DatabaseUpdateLog entity;

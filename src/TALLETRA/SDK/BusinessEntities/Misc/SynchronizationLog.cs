@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlTypes;
 using System.Collections.Generic;
 using TORSATRA.SqlDriver;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.BuildIt2AccessLayer;
 using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Misc;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;

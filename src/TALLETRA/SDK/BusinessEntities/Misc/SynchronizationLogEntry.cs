@@ -2,7 +2,6 @@ using System;
 
 using TORSATRA.Framework;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Collection;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 {

@@ -2,7 +2,6 @@ using System.Data;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
 using TORSATRA.TALLETRA.SDK.Schema;
-using TORSATRA.TALLETRA.SDK.BusinessEntities.Views;
 using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
 
 namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc

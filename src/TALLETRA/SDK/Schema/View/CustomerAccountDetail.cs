@@ -1,6 +1,5 @@
 namespace TORSATRA.TALLETRA.SDK.Schema.View
 {
-	using TORSATRA.Framework.Permissions;
 	using System;
 	using System.Data;
 	using TORSATRA.Framework.Schema;

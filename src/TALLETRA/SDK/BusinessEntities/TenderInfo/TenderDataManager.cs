@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+
+using TORSATRA.TALLETRA.SDK.BusinessEntities.Base;
+using TORSATRA.Framework;
+using TORSATRA.SqlDriver;
+
+namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
+	/// <summary>
+	/// Data manager for Tender business objects.
+	/// </summary>
+	public class TenderDataManager : BaseDataManager {
+		internal TenderDataManager() {
+
+		}
+
+
+		/// <summary>
+		/// Returns whatever the persistence layer reads for the ID; the connection is disposed
+		/// before returning.
+		/// </summary>
+		public Tender ReadTender( int tenderID ) {
+			Tender item = null;
+
+			using( ConnectionWrapper connection = Sql.GetConnection() ) {
+				item = TenderPersistence.Read( connection, tenderID );
+			}
+			return item;
+		}
+
+		public List<Tender> ReadTenders() {
+
+			using( ConnectionWrapper connection = Sql.GetConnection() ) {
+				List<Tender> itemList = TenderPersistence.ReadAll( connection );
+				return itemList;
+			}
+
+		}
+
+		/// <summary>
+		/// Keys by ID; two tenders with the same ID make Dictionary.Add throw.
+		/// </summary>
+		public Dictionary<int, Tender> ReadTenderDictionary() {
+			Dictionary<int, Tender> itemDictionary = new Dictionary<int, Tender>();
+			foreach( Tender o in ReadTenders() )
+				itemDictionary.Add( o.ID, o );
+			return itemDictionary;
+		}
+
+		/// <summary>
+		/// Throws on a null tender. The transaction is completed only when the save reports
+		/// success; otherwise disposing it without Complete leaves the save uncommitted.
+		/// </summary>
+		public bool SaveTender( Tender tender ) {
+			bool success = true;
+
+			ArgumentValidation.CheckNull( tender, "tender" );
+			using( TransactionWrapper transaction = Sql.GetTransaction() ) {
+				using( ConnectionWrapper connection = Sql.GetConnection() ) {
+					success &= TenderPersistence.Save( connection, tender );
+				}
+
+				if( success ) {
+					transaction.Complete();
+				}
+			}
+			return success;
+		}
+
+	}
+}
