@@ -121,6 +121,9 @@ namespace TORSATRA.SqlDriver
                             EventManager.TraceError("An error was detected while attempting to create the database...deleting the database.");
                             // The outcome of the delete overwrites errorMessage, so the reason the
                             // script failed does not reach the caller.
+                            // The failed database was opened above; it is let go first, or the delete
+                            // would refuse it as the database in use.
+                            Sql.ConnectionManager.SetConnectionString(string.Empty);
                             manager.DeleteDatabase(connectionString, out errorMessage);
                         }
                     }

@@ -13,31 +13,21 @@ namespace Microsoft.SqlServer.Management.Smo
 {
     public enum BackupActionType
     {
-        Database,
-        Files,
-        Log,
+        Database = 0,
     }
 
     public enum RestoreActionType
     {
-        Database,
-        Files,
-        OnlinePage,
-        OnlineFiles,
-        Log,
+        Database = 0,
     }
 
     public enum DeviceType
     {
-        LogicalDevice,
-        Tape,
-        File,
-        Pipe,
-        VirtualDevice,
+        File = 2,
     }
 
     /// <summary>
-    /// The backup devices; the stand-in writes to and reads from files only, the first one given.
+    /// The backup devices: files; the stand-in writes to and reads from the first one given.
     /// </summary>
     public sealed class BackupDeviceList
     {
@@ -45,8 +35,6 @@ namespace Microsoft.SqlServer.Management.Smo
 
         public void AddDevice(string name, DeviceType deviceType)
         {
-            if (deviceType != DeviceType.File)
-                throw new NotSupportedException("The SQL Server stand-in backs up to files only.");
             files.Add(name);
         }
 
@@ -106,7 +94,7 @@ namespace Microsoft.SqlServer.Management.Smo
 
         public void SqlBackup(Server srv)
         {
-            if (Action != BackupActionType.Database || Incremental)
+            if (Incremental)
                 throw new NotSupportedException("The SQL Server stand-in makes full database backups only.");
             string file = SqlServerHost.DatabaseFile(srv.Folder, Database);
             if (!System.IO.File.Exists(file))
@@ -228,9 +216,9 @@ namespace Microsoft.SqlServer.Management.Smo
             PhysicalFileName = physicalFileName;
         }
 
-        public string LogicalFileName { get; set; }
+        internal string LogicalFileName { get; private set; }
 
-        public string PhysicalFileName { get; set; }
+        internal string PhysicalFileName { get; private set; }
     }
 
     /// <summary>

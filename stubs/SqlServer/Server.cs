@@ -24,7 +24,7 @@ namespace Microsoft.SqlServer.Management.Common
             this.connection = sqlConnection;
         }
 
-        public SqlConnection SqlConnectionObject
+        internal SqlConnection SqlConnectionObject
         {
             get { return connection; }
         }
@@ -54,8 +54,6 @@ namespace Microsoft.SqlServer.Management.Smo
     public enum RecoveryModel
     {
         Full = 1,
-        BulkLogged = 2,
-        Simple = 3,
     }
 
     /// <summary>

@@ -16,15 +16,10 @@ namespace System.Data.SqlClient
     {
         private readonly SqlParameterCollection parameters = new SqlParameterCollection();
 
-        public SqlCommand()
-        {
-            CommandText = string.Empty;
-            CommandTimeout = 30;
-        }
-
-        public SqlCommand(string cmdText, SqlConnection connection) : this()
+        public SqlCommand(string cmdText, SqlConnection connection)
         {
             CommandText = cmdText;
+            CommandTimeout = 30;
             Connection = connection;
         }
 
@@ -69,12 +64,12 @@ namespace System.Data.SqlClient
             }
         }
 
-        public SqlDataReader ExecuteReader()
+        internal SqlDataReader ExecuteReader()
         {
             return ExecuteReader(CommandBehavior.Default);
         }
 
-        public SqlDataReader ExecuteReader(CommandBehavior behavior)
+        internal SqlDataReader ExecuteReader(CommandBehavior behavior)
         {
             SqliteCommand command = Prepare("ExecuteReader");
             try
@@ -115,8 +110,8 @@ namespace System.Data.SqlClient
         }
 
         /// <summary>
-        /// The SQLite command for CommandText and Parameters; a WAITFOR DELAY in the text is waited
-        /// out here.
+        /// The SQLite command for CommandText and Parameters (a query of no rows when the text holds
+        /// no statement); a WAITFOR DELAY in the text is waited out here.
         /// </summary>
         private SqliteCommand Prepare(string method)
         {
@@ -125,6 +120,8 @@ namespace System.Data.SqlClient
 
             int delay;
             string sql = TSqlTranslator.Translate(CommandText, out delay);
+            if (sql.Length == 0)
+                sql = "SELECT NULL WHERE 0";
             if (delay > 0 && method != "BeginExecuteReader")
                 Thread.Sleep(delay);
 
@@ -139,18 +136,18 @@ namespace System.Data.SqlClient
 
     public sealed class SqlParameter
     {
-        public SqlParameter(string parameterName, SqlDbType dbType, int size)
+        internal SqlParameter(string parameterName, SqlDbType dbType, int size)
         {
             ParameterName = parameterName;
             SqlDbType = dbType;
             Size = size;
         }
 
-        public string ParameterName { get; set; }
+        internal string ParameterName { get; private set; }
 
-        public SqlDbType SqlDbType { get; set; }
+        internal SqlDbType SqlDbType { get; private set; }
 
-        public int Size { get; set; }
+        internal int Size { get; private set; }
 
         public object Value { get; set; }
 

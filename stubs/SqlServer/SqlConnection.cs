@@ -39,12 +39,12 @@ namespace System.Data.SqlClient
             get { return inner != null ? ConnectionState.Open : ConnectionState.Closed; }
         }
 
-        public string DataSource
+        internal string DataSource
         {
             get { return new SqlConnectionStringBuilder(connectionString).DataSource; }
         }
 
-        public string Database
+        internal string Database
         {
             get { return new SqlConnectionStringBuilder(connectionString).InitialCatalog; }
         }

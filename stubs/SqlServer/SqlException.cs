@@ -15,7 +15,7 @@ namespace System.Data.SqlClient
     {
         private readonly int number;
 
-        public SqlException(string message, int number, Exception innerException)
+        internal SqlException(string message, int number, Exception innerException)
             : base(message, innerException)
         {
             this.number = number;

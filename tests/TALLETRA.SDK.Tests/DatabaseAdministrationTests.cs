@@ -89,6 +89,8 @@ namespace TORSATRA.Tests
             Assert.NotEqual(string.Empty, error);
         }
 
+        // CreateDatabase opens the new database (making it the one in use) before it runs the
+        // script, so its MaintenanceManager.DeleteDatabase on failure refuses to drop it.
         [Fact]
         public void CreateDropsTheDatabaseWhenTheScriptFails()
         {
