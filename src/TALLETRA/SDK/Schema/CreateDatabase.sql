@@ -1098,9 +1098,10 @@ LEFT JOIN Definition r ON r.ID = aa.AdjustmentReason_DefID
 GO
 
 -- The account lines with the customer's running total after each line, in
--- date order (ID order within a day).
+-- date order (activity ID order within a day); ID numbers the lines in that
+-- order, so reading them by ID gives a statement.
 CREATE VIEW [CustomerAccountDetail] AS
-SELECT a.ID, a.CustomerID, a.CustomerCode, a.CustomerName, a.JobDescription, a.IsVoided,
+SELECT ROW_NUMBER() OVER (ORDER BY a.CustomerID, a.[Date], a.ID) AS ID, a.CustomerID, a.CustomerCode, a.CustomerName, a.JobDescription, a.IsVoided,
     a.SourceTable, a.ActivityCode, a.Activity, a.[Date], a.DueDate, a.DocumentNumber,
     a.InvoiceAmount, a.InvoiceAmountPaid, a.InvoiceBalance,
     a.CustomerPaymentAmount, a.CustomerPaymentAmountAppliedToInvoices, a.CustomerPaymentBalance,

@@ -223,6 +223,14 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
                         payment.MarkedForDeletion |= invoice.MarkedForDeletion;
                         payment.InvoiceID = invoice.ID;
                         success &= CashSalePaymentPersistence.Save(conn, payment);
+
+                        // The payment's tender entries go with it, tied to its (new) ID.
+                        foreach (TenderEntry tenderEntry in payment.TenderEntries)
+                        {
+                            tenderEntry.MarkedForDeletion |= payment.MarkedForDeletion;
+                            tenderEntry.CashSalePaymentID = payment.ID;
+                            success &= TenderEntryPersistence.Save(conn, tenderEntry);
+                        }
                     }
                     
                     // save any new or dirty invoice taxes for this invoice 
