@@ -13,7 +13,7 @@ namespace TORSATRA.SqlDriver
     /// <summary>
     /// The SqlDriver's entry point for the rest of the library: one ConnectionManager for the open
     /// database, command and transaction helpers, and typed readers that turn database nulls into
-    /// the type's empty value (0, false, string.Empty, NullDate, TimeSpan.Zero, null).
+    /// the type's empty value (0, false, string.Empty, NullDate, TimeSpan.MinValue, null).
     /// </summary>
     internal static class Sql
     {
@@ -106,7 +106,8 @@ namespace TORSATRA.SqlDriver
         /// <summary>
         /// Adds a parameter typed and sized after the field. An empty value (null, an empty string
         /// or byte array, NullDate, or 0 for a foreign key) is written as a database null where the
-        /// field allows nulls; images are stored as PNG bytes and times of day on TimeBaseDate.
+        /// field allows nulls; images are stored as PNG bytes and times of day on TimeBaseDate, an
+        /// unset time (TimeSpan.MinValue, which ReadTime gives back for a null) as a null.
         /// </summary>
         public static void SetParameter(CommandWrapper command, string name, Field field, object value)
         {
@@ -124,7 +125,7 @@ namespace TORSATRA.SqlDriver
             }
             else if (value is TimeSpan)
             {
-                value = TimeBaseDate.Add((TimeSpan)value);
+                value = (TimeSpan)value == TimeSpan.MinValue ? null : (object)TimeBaseDate.Add((TimeSpan)value);
             }
 
             if (value == null || (field.AllowDBNull && IsEmpty(field, value)))
@@ -197,7 +198,7 @@ namespace TORSATRA.SqlDriver
         public static TimeSpan ReadTime(DataRow row, string column)
         {
             object value = Value(row, column);
-            return value == null ? TimeSpan.Zero : Convert.ToDateTime(value).TimeOfDay;
+            return value == null ? TimeSpan.MinValue : Convert.ToDateTime(value).TimeOfDay;
         }
 
         public static decimal ReadDecimal(DataRow row, Field field) { return ReadDecimal(row, field.Name); }
