@@ -329,8 +329,8 @@ namespace TORSATRA.SqlDriver
         /// <summary>
         /// Points the backup's logical files at the server's default data and log folders, named
         /// after the target database: restoring into "Sales" writes Sales.mdf and Sales.ldf. With
-        /// several files of one type, the last one listed wins. A missing data or log entry makes
-        /// CheckNonEmpty throw, and that is reported through errorMessage.
+        /// several files of one type, the last one listed wins. A missing data or log entry is only
+        /// traced by CheckNonEmpty.
         /// </summary>
         private bool AddRelocationFiles(Restore restore, Server server, string databaseName, out string errorMessage)
         {

@@ -161,8 +161,6 @@ namespace TORSATRA.SqlDriver
             return value == null ? 0 : Convert.ToInt32(value);
         }
 
-        public static short ReadShortInt(DataRow row, Field field) { return ReadShortInt(row, field.Name); }
-
         public static short ReadShortInt(DataRow row, string column)
         {
             object value = Value(row, column);

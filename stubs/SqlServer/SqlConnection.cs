@@ -79,7 +79,7 @@ namespace System.Data.SqlClient
             string database = Database;
             if (database.Length == 0)
             {
-                inner = OpenMaster();
+                inner = OpenMaster(folder);
                 return;
             }
 
@@ -113,9 +113,10 @@ namespace System.Data.SqlClient
 
         /// <summary>
         /// The server level: a private in-memory catalog holding the server permissions of the
-        /// stand-in's login, which may create databases.
+        /// stand-in's login, which may create databases when this process can write the server's
+        /// folder.
         /// </summary>
-        private static SqliteConnection OpenMaster()
+        private static SqliteConnection OpenMaster(string folder)
         {
             SqliteConnection connection = new SqliteConnection("Data Source=:memory:;Enlist=N");
             connection.Open();
@@ -124,11 +125,30 @@ namespace System.Data.SqlClient
                 command.CommandText =
                     "CREATE TEMP TABLE fn_my_permissions_server (entity_name nvarchar, subentity_name nvarchar, permission_name nvarchar);" +
                     "INSERT INTO fn_my_permissions_server VALUES ('server', '', 'CONNECT SQL');" +
-                    "INSERT INTO fn_my_permissions_server VALUES ('server', '', 'CREATE ANY DATABASE');" +
+                    (CanWrite(folder) ? "INSERT INTO fn_my_permissions_server VALUES ('server', '', 'CREATE ANY DATABASE');" : "") +
                     "INSERT INTO fn_my_permissions_server VALUES ('server', '', 'VIEW ANY DATABASE')";
                 command.ExecuteNonQuery();
             }
             return connection;
+        }
+
+        private static bool CanWrite(string folder)
+        {
+            string probe = Path.Combine(folder, Guid.NewGuid().ToString("N") + ".tmp");
+            try
+            {
+                File.WriteAllBytes(probe, new byte[0]);
+                File.Delete(probe);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
 
         public void Close()
@@ -208,13 +228,59 @@ namespace System.Data.SqlClient
                     if (commit)
                         Transaction.Commit();
                     else
+                    {
+                        Dictionary<string, long> counters = ReadIdentityCounters();
                         Transaction.Rollback();
+                        KeepIdentityCounters(counters);
+                    }
                 }
                 finally
                 {
                     Transaction = null;
                     if (users == 0)
                         Connection.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The AUTOINCREMENT counters that stand for IDENTITY roll back with the transaction, but
+        /// SQL Server never hands out an identity value twice: after a rollback each counter is
+        /// put back to the highest value the transaction handed out.
+        /// </summary>
+        private Dictionary<string, long> ReadIdentityCounters()
+        {
+            Dictionary<string, long> counters = new Dictionary<string, long>();
+            using (SqliteCommand command = Connection.CreateCommand())
+            {
+                command.CommandText = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
+                if (command.ExecuteScalar() == null)
+                    return counters;
+                command.CommandText = "SELECT name, seq FROM sqlite_sequence";
+                using (SqliteDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                        counters[reader.GetString(0)] = Convert.ToInt64(reader[1]);
+            }
+            return counters;
+        }
+
+        private void KeepIdentityCounters(Dictionary<string, long> counters)
+        {
+            using (SqliteCommand command = Connection.CreateCommand())
+            {
+                command.CommandText = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
+                if (command.ExecuteScalar() == null)
+                    return;
+                command.CommandText =
+                    "UPDATE sqlite_sequence SET seq = @seq WHERE name = @name AND seq < @seq;" +
+                    "INSERT INTO sqlite_sequence (name, seq) SELECT @name, @seq " +
+                    "WHERE NOT EXISTS (SELECT 1 FROM sqlite_sequence WHERE name = @name) AND EXISTS (SELECT 1 FROM sqlite_master WHERE name = @name)";
+                foreach (KeyValuePair<string, long> counter in counters)
+                {
+                    command.Parameters.Clear();
+                    command.Parameters.AddWithValue("@name", counter.Key);
+                    command.Parameters.AddWithValue("@seq", counter.Value);
+                    command.ExecuteNonQuery();
                 }
             }
         }

@@ -90,7 +90,7 @@ namespace TORSATRA.Tests
         }
 
         // CreateDatabase opens the new database (making it the one in use) before it runs the
-        // script, so its MaintenanceManager.DeleteDatabase on failure refuses to drop it.
+        // script; on failure it lets that database go, so DeleteDatabase drops it.
         [Fact]
         public void CreateDropsTheDatabaseWhenTheScriptFails()
         {

@@ -15,26 +15,26 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 	internal static class AppointmentOwnerPersistence
     {
         /// <summary>
-        /// The IDs are joined into the IN list as text, for example parents 4, 9 and 12 give "IN
-        /// (4, 9, 12)". An empty list skips the query, because "IN ()" is not valid SQL.
+        /// Each parent's ID is a parameter of the IN list, for example three parents give "IN
+        /// (@id0, @id1, @id2)". An empty list skips the query, because "IN ()" is not valid SQL.
         /// </summary>
         internal static List<AppointmentOwner> ReadAll(ConnectionWrapper connection, List<Appointment> parents)
         {
             List<AppointmentOwner> entities = new List<AppointmentOwner>();
             if (parents.Count > 0)
             {
-                string idList = string.Empty;
-                foreach (Appointment appointment in parents)
+                string[] names = new string[parents.Count];
+                for (int i = 0; i < names.Length; i++)
                 {
-                    if (idList.Length > 0)
-                    {
-                        idList += ", ";
-                    }
-                    idList += Formatter.FormatInteger(appointment.ID);
+                    names[i] = "@id" + i;
                 }
 
-                string commandString = string.Format("SELECT * FROM [AppointmentOwner] WHERE AppointmentID IN ({0})", idList);
+                string commandString = string.Format("SELECT * FROM [AppointmentOwner] WHERE AppointmentID IN ({0})", string.Join(", ", names));
                 CommandWrapper command = Sql.CreateCommand(commandString, connection);
+                for (int i = 0; i < names.Length; i++)
+                {
+                    Sql.SetParameter(command, names[i], Schema.AppointmentOwner.AppointmentID, parents[i].ID);
+                }
                 DataTable dataTable = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
                 foreach (DataRow row in dataTable.Rows)
                 {

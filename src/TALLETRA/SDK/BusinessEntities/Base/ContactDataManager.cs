@@ -71,7 +71,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		{
 			bool result = true;
 
-			// A null contact is rejected before any transaction or connection is opened.
 			ArgumentValidation.CheckNull(contact, "contact");
 
 			using (TransactionWrapper transaction = Sql.GetTransaction())

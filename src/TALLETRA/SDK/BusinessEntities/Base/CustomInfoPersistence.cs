@@ -67,7 +67,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 
 		/// <summary>
 		/// Column values go through the property setters, so the dirty flag is cleared at the end;
-		/// a null row is rejected before any field is touched.
+		/// a null row is only traced.
 		/// </summary>
 		internal static void Populate(CustomInfo entity, ConnectionWrapper connection, DataRow row)
 		{

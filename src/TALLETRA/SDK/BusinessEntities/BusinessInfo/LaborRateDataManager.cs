@@ -81,8 +81,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             // inspect arguments
             bool returnFlag = true;
 
-            // The argument is checked before the transaction is opened, so a null rate never
-            // starts database work.
             ArgumentValidation.CheckNull(laborRate, "laborRate");
 
             // The transaction is opened before the connection, so the connection is created inside

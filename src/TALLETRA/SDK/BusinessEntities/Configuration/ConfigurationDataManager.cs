@@ -42,7 +42,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Configuration
 		{
 			bool success = true;
 
-			// Checked before a transaction is opened, so a null argument never starts one.
 			ArgumentValidation.CheckNull(configuration, "configuration");
 
 			using (TransactionWrapper transation = Sql.GetTransaction())

@@ -103,7 +103,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 		{
 			bool success = true;
 
-			// A null alert is rejected before any transaction or connection is opened.
 			ArgumentValidation.CheckNull(alert, "alert");
 						
 			using (TransactionWrapper transaction = Sql.GetTransaction())

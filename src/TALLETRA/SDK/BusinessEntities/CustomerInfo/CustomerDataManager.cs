@@ -148,8 +148,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
         {
             bool isSuccessful = true;
 
-            // The check runs before the transaction opens, so a null customer starts no
-            // transaction.
             ArgumentValidation.CheckNull(customer, "customer");
 
             // wrap the save method in a transaction

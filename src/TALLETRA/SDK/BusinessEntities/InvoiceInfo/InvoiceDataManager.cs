@@ -191,7 +191,6 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
         {
             bool success = true;
 
-            // Fails at once when invoice is null, before a transaction is opened.
             ArgumentValidation.CheckNull(invoice, "invoice");
 
             // All saves below share one ambient transaction. If any step reports failure, Complete
@@ -222,15 +221,20 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
                     {
                         payment.MarkedForDeletion |= invoice.MarkedForDeletion;
                         payment.InvoiceID = invoice.ID;
-                        success &= CashSalePaymentPersistence.Save(conn, payment);
+                        if (!payment.MarkedForDeletion)
+                            success &= CashSalePaymentPersistence.Save(conn, payment);
 
-                        // The payment's tender entries go with it, tied to its (new) ID.
+                        // The payment's tender entries go with it, tied to its (new) ID; on a
+                        // delete the payment row goes last.
                         foreach (TenderEntry tenderEntry in payment.TenderEntries)
                         {
                             tenderEntry.MarkedForDeletion |= payment.MarkedForDeletion;
                             tenderEntry.CashSalePaymentID = payment.ID;
                             success &= TenderEntryPersistence.Save(conn, tenderEntry);
                         }
+
+                        if (payment.MarkedForDeletion)
+                            success &= CashSalePaymentPersistence.Save(conn, payment);
                     }
                     
                     // save any new or dirty invoice taxes for this invoice 
