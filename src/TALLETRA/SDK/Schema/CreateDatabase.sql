@@ -996,7 +996,8 @@ GO
 -- One row per invoice: its total (entries, plus its sales tax lines unless the
 -- business works with VAT, where entry prices already hold the tax), what has
 -- been paid on it (entries of payments not voided, and cash sale payments) and
--- the balance left (none on a voided invoice).
+-- the balance left (none on a voided invoice). Each entry's total is rounded to
+-- the cent as InvoiceEntry.TotalPrice does, half to even.
 CREATE VIEW [InvoiceBalance] AS
 SELECT b.ID, b.TotalAmount, b.AmountPaid,
     CASE WHEN b.IsVoided = 1 THEN 0 ELSE b.TotalAmount - b.AmountPaid END AS Balance
@@ -1007,8 +1008,14 @@ FROM (
                    ELSE ISNULL(t.SalesTaxTotal, 0) END AS TotalAmount,
         ISNULL(p.PaidTotal, 0) + ISNULL(c.CashTotal, 0) AS AmountPaid
     FROM Invoice i
-    LEFT JOIN (SELECT InvoiceID, SUM(ROUND(Quantity * UnitPrice, 2)) AS EntryTotal
-               FROM InvoiceEntry GROUP BY InvoiceID) e ON e.InvoiceID = i.ID
+    LEFT JOIN (SELECT InvoiceID,
+                   SUM(CASE WHEN ABS(ABS(Cents - Whole) - 0.5) < 0.000001
+                            THEN (CASE WHEN Whole % 2 = 0 THEN Whole WHEN Cents < 0 THEN Whole - 1 ELSE Whole + 1 END) / 100.0
+                            ELSE ROUND(Cents, 0) / 100 END) AS EntryTotal
+               FROM (SELECT InvoiceID, Quantity * UnitPrice * 100 AS Cents,
+                         CAST(Quantity * UnitPrice * 100 AS bigint) AS Whole
+                     FROM InvoiceEntry) le
+               GROUP BY InvoiceID) e ON e.InvoiceID = i.ID
     LEFT JOIN (SELECT InvoiceID, SUM(SalesTaxAmount) AS SalesTaxTotal
                FROM InvoiceSalesTax GROUP BY InvoiceID) t ON t.InvoiceID = i.ID
     LEFT JOIN (SELECT pe.InvoiceID, SUM(pe.Amount) AS PaidTotal
@@ -1022,7 +1029,7 @@ FROM (
 GO
 
 -- One row per customer payment: its amount, what its entries applied to
--- invoices, and the credit left over (none on a voided payment). InvoiceID,
+-- invoices not voided, and the credit left over (none on a voided payment). InvoiceID,
 -- IsSelected and AmountToApply are left for the caller to fill in.
 CREATE VIEW [CustomerPaymentCredit] AS
 SELECT cp.ID, cp.CustomerID, cp.IsVoided,
@@ -1033,8 +1040,11 @@ SELECT cp.ID, cp.CustomerID, cp.IsVoided,
     CASE WHEN cp.IsVoided = 1 THEN 0 ELSE cp.Amount - ISNULL(a.TotalApplied, 0) END AS Credit,
     0 AS AmountToApply
 FROM CustomerPayment cp
-LEFT JOIN (SELECT CustomerPaymentID, SUM(Amount) AS TotalApplied
-           FROM CustomerPaymentEntry GROUP BY CustomerPaymentID) a ON a.CustomerPaymentID = cp.ID
+LEFT JOIN (SELECT pe.CustomerPaymentID, SUM(pe.Amount) AS TotalApplied
+           FROM CustomerPaymentEntry pe
+           JOIN Invoice i ON i.ID = pe.InvoiceID
+           WHERE i.IsVoided = 0
+           GROUP BY pe.CustomerPaymentID) a ON a.CustomerPaymentID = cp.ID
 GO
 
 -- Every line of a customer's account: invoices and finance charges (not quotes
