@@ -73,16 +73,6 @@ namespace TORSATRA.Tests
             return appointment;
         }
 
-        private int LogRows(string table, int id)
-        {
-            return Convert.ToInt32(fixture.Scalar("SELECT COUNT(*) FROM DatabaseUpdateLog WHERE TableName = '" + table + "' AND PrimaryKey = " + id + " AND IsDeleteAction = 1"));
-        }
-
-        private int Rows(string table, string column, int id)
-        {
-            return Convert.ToInt32(fixture.Scalar("SELECT COUNT(*) FROM " + table + " WHERE " + column + " = " + id));
-        }
-
         [Fact]
         public void SavesReadsChangesAndDeletesAnAppointmentWithItsChildren()
         {
@@ -166,18 +156,18 @@ namespace TORSATRA.Tests
             Assert.Equal("Follow-up", changed.Description);
             Assert.Empty(changed.AppointmentItems);
             Assert.Equal(2, changed.AppointmentOwners.Count);
-            Assert.Equal(1, LogRows("AppointmentItem", line.ID));
+            Assert.True(fixture.Logged("AppointmentItem", line.ID));
             Assert.Empty(manager.ReadAppointmentsByResource(resource.ID, time.Date, time.Date, Options.ReadNoChildren));
 
             changed.MarkedForDeletion = true;
             Assert.True(manager.SaveAppointment(changed, false));
             Assert.Equal(0, manager.ReadAppointment(appointment.ID, Options.ReadNoChildren).ID);
-            Assert.Equal(0, Rows("AppointmentOwner", "AppointmentID", appointment.ID));
-            Assert.Equal(0, Rows("AppointmentAttendee", "AppointmentID", appointment.ID));
-            Assert.Equal(0, Rows("AppointmentReminder", "AppointmentID", appointment.ID));
-            Assert.Equal(1, LogRows("Appointment", appointment.ID));
-            Assert.Equal(1, LogRows("AppointmentOwner", byProvider.ID));
-            Assert.Equal(1, LogRows("CustomInfo", appointment.CustomInfo.ID));
+            Assert.Equal(0, fixture.Count("AppointmentOwner", "AppointmentID", appointment.ID));
+            Assert.Equal(0, fixture.Count("AppointmentAttendee", "AppointmentID", appointment.ID));
+            Assert.Equal(0, fixture.Count("AppointmentReminder", "AppointmentID", appointment.ID));
+            Assert.True(fixture.Logged("Appointment", appointment.ID));
+            Assert.True(fixture.Logged("AppointmentOwner", byProvider.ID));
+            Assert.True(fixture.Logged("CustomInfo", appointment.CustomInfo.ID));
         }
 
         [Fact]
@@ -217,7 +207,7 @@ namespace TORSATRA.Tests
             Assert.True(session.AppointmentDataManager.SaveAppointment(appointment, false));
             Assert.True(empty.MarkedForDeletion);
             Assert.Equal(0, empty.ID);
-            Assert.Equal(1, Rows("AppointmentItem", "AppointmentID", appointment.ID));
+            Assert.Equal(1, fixture.Count("AppointmentItem", "AppointmentID", appointment.ID));
         }
 
         [Fact]
@@ -258,8 +248,8 @@ namespace TORSATRA.Tests
             Assert.Equal(0, manager.ReadAppointmentSeries(series.ID).ID);
             Assert.Equal(0, session.AppointmentDataManager.ReadAppointment(second.ID, Options.ReadNoChildren).ID);
             Assert.Equal(first.ID, session.AppointmentDataManager.ReadAppointment(first.ID, Options.ReadNoChildren).ID);
-            Assert.Equal(1, LogRows("AppointmentSeries", series.ID));
-            Assert.Equal(1, LogRows("Appointment", second.ID));
+            Assert.True(fixture.Logged("AppointmentSeries", series.ID));
+            Assert.True(fixture.Logged("Appointment", second.ID));
         }
 
         [Fact]
@@ -303,14 +293,14 @@ namespace TORSATRA.Tests
             AppointmentTemplate changed = manager.ReadAppointmentTemplate(template.ID);
             Assert.Equal("Long consultation", changed.Description);
             Assert.Empty(changed.AppointmentTemplateAttendees);
-            Assert.Equal(1, LogRows("AppointmentTemplateAttendee", attendee.ID));
+            Assert.True(fixture.Logged("AppointmentTemplateAttendee", attendee.ID));
 
             changed.MarkedForDeletion = true;
             Assert.True(manager.SaveAppointmentTemplate(changed));
             Assert.Equal(0, manager.ReadAppointmentTemplate(template.ID).ID);
-            Assert.Equal(0, Rows("AppointmentTemplateItem", "AppointmentTemplateID", template.ID));
-            Assert.Equal(0, Rows("AppointmentTemplateOwner", "AppointmentTemplateID", template.ID));
-            Assert.Equal(1, LogRows("AppointmentTemplate", template.ID));
+            Assert.Equal(0, fixture.Count("AppointmentTemplateItem", "AppointmentTemplateID", template.ID));
+            Assert.Equal(0, fixture.Count("AppointmentTemplateOwner", "AppointmentTemplateID", template.ID));
+            Assert.True(fixture.Logged("AppointmentTemplate", template.ID));
         }
     }
 }

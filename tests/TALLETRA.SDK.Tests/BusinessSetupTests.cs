@@ -28,11 +28,6 @@ namespace TORSATRA.Tests
             session = fixture.Session;
         }
 
-        long Count(string sql)
-        {
-            return Convert.ToInt64(db.Scalar(sql));
-        }
-
         /// <summary>
         /// Saves a new entity, then finds it in the full list, in the dictionary and by ID.
         /// </summary>
@@ -58,8 +53,8 @@ namespace TORSATRA.Tests
             Assert.True(save(entity));
             for (int i = 0; i < rows.Length; i += 2)
             {
-                Assert.Equal(0L, Count("SELECT COUNT(*) FROM [" + rows[i] + "] WHERE ID = " + rows[i + 1]));
-                Assert.Equal(1L, Count("SELECT COUNT(*) FROM DatabaseUpdateLog WHERE IsDeleteAction = 1 AND TableName = '" + rows[i] + "' AND PrimaryKey = " + rows[i + 1]));
+                Assert.Equal(0, db.Count((string)rows[i], "ID", rows[i + 1]));
+                Assert.True(db.Logged((string)rows[i], (int)rows[i + 1]));
             }
         }
 
@@ -139,7 +134,7 @@ namespace TORSATRA.Tests
             var category = new DefinitionCategory { Category = null, CategoryType = "U", Description = "Broken" };
             category.Definitions.Add(new Definition { ShortDescription = "ROLLBACK" });
             Assert.False(session.DefinitionCategoryDataManager.SaveDefinitionCategory(category));
-            Assert.Equal(0L, Count("SELECT COUNT(*) FROM Definition WHERE ShortDescription = 'ROLLBACK'"));
+            Assert.Equal(0, db.Count("Definition", "ShortDescription", "ROLLBACK"));
         }
 
         [Fact]
@@ -375,7 +370,7 @@ namespace TORSATRA.Tests
             configuration.SmtpHost = "mail.example.com";
             configuration.LastInvoiceReportTemplate = new ReportTemplate(4);
             Assert.True(dm.SaveConfiguration(configuration));
-            Assert.Contains("<AppointmentOptions", (string)db.Scalar("SELECT AppointmentOptionsXML FROM Configuration WHERE ID = " + configuration.ID));
+            Assert.Contains("<AppointmentOptions", (string)db.Scalar("SELECT AppointmentOptionsXML FROM Configuration WHERE ID = @p0", configuration.ID));
 
             Configuration back = dm.ReadConfiguration();
             Assert.Equal("mail.example.com", back.SmtpHost);

@@ -24,19 +24,9 @@ namespace TORSATRA.Tests
             this.session = fixture.Session;
         }
 
-        private int Count(string sql)
-        {
-            return Convert.ToInt32(fixture.Scalar(sql));
-        }
-
-        private bool Logged(string table, int id)
-        {
-            return Count(string.Format("SELECT COUNT(*) FROM DatabaseUpdateLog WHERE TableName = '{0}' AND PrimaryKey = {1} AND IsDeleteAction = 1", table, id)) == 1;
-        }
-
         private int DefinitionID(string shortDescription, string category)
         {
-            int id = Count(string.Format("SELECT d.ID FROM Definition d JOIN DefinitionCategory c ON c.ID = d.DefinitionCategoryID WHERE d.ShortDescription = '{0}' AND c.Category = '{1}'", shortDescription, category));
+            int id = Convert.ToInt32(fixture.Scalar("SELECT d.ID FROM Definition d JOIN DefinitionCategory c ON c.ID = d.DefinitionCategoryID WHERE d.ShortDescription = @p0 AND c.Category = @p1", shortDescription, category));
             Assert.NotEqual(0, id);
             return id;
         }
@@ -102,9 +92,9 @@ namespace TORSATRA.Tests
             Assert.Equal(0, customers.ReadCustomer(customer.ID).ID);
             Assert.Equal(0, session.ContactInfoDataManager.ReadContactInfo(read.ContactInfo.ID).ID);
             Assert.Equal(0, session.CustomInfoDataManager.ReadCustomInfo(read.CustomInfo.ID).ID);
-            Assert.True(Logged("Customer", customer.ID));
-            Assert.True(Logged("ContactInfo", read.ContactInfo.ID));
-            Assert.True(Logged("CustomInfo", read.CustomInfo.ID));
+            Assert.True(fixture.Logged("Customer", customer.ID));
+            Assert.True(fixture.Logged("ContactInfo", read.ContactInfo.ID));
+            Assert.True(fixture.Logged("CustomInfo", read.CustomInfo.ID));
         }
 
         [Fact]
@@ -140,7 +130,7 @@ namespace TORSATRA.Tests
             Assert.Equal(0, contacts.ReadContact(contact.ID).ID);
             Assert.Equal(0, session.ContactInfoDataManager.ReadContactInfo(read.ContactInfo.ID).ID);
             Assert.Equal(0, session.CustomInfoDataManager.ReadCustomInfo(read.CustomInfo.ID).ID);
-            Assert.True(Logged("Contact", contact.ID));
+            Assert.True(fixture.Logged("Contact", contact.ID));
         }
 
         [Fact]
@@ -170,7 +160,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(infos.SaveContactInfo(read));
             Assert.Equal(0, infos.ReadContactInfo(info.ID).ID);
-            Assert.True(Logged("ContactInfo", info.ID));
+            Assert.True(fixture.Logged("ContactInfo", info.ID));
         }
 
         [Fact]
@@ -200,7 +190,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(infos.SaveCustomInfo(read));
             Assert.Equal(0, infos.ReadCustomInfo(info.ID).ID);
-            Assert.True(Logged("CustomInfo", info.ID));
+            Assert.True(fixture.Logged("CustomInfo", info.ID));
         }
 
         [Fact]
@@ -234,7 +224,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(alerts.SaveAlert(read));
             Assert.Empty(alerts.ReadCustomerAlerts(customer.ID));
-            Assert.True(Logged("Alert", alert.ID));
+            Assert.True(fixture.Logged("Alert", alert.ID));
         }
 
         [Fact]
@@ -284,17 +274,17 @@ namespace TORSATRA.Tests
             read = communications.ReadCustomerCommunication(communication.ID);
             Assert.Equal("Estimate v2", read.Subject);
             Assert.Equal("signed", read.CustomerCommunicationAttachments.Single().Notes);
-            Assert.True(Logged("CustomerCommunicationAttachment", dropped.ID));
+            Assert.True(fixture.Logged("CustomerCommunicationAttachment", dropped.ID));
 
             int kept = read.CustomerCommunicationAttachments.Single().ID;
             read.MarkedForDeletion = true;
             Assert.True(communications.SaveCustomerCommunication(read));
             Assert.Equal(0, communications.ReadCustomerCommunication(communication.ID).ID);
             Assert.Empty(communications.ReadCommunicationsByCustomer(customer.ID));
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM CustomerCommunicationAttachment WHERE CustomerCommunicationID = " + communication.ID));
+            Assert.Equal(0, fixture.Count("CustomerCommunicationAttachment", "CustomerCommunicationID", communication.ID));
             Assert.Equal(0, session.CustomInfoDataManager.ReadCustomInfo(read.CustomInfo.ID).ID);
-            Assert.True(Logged("CustomerCommunication", communication.ID));
-            Assert.True(Logged("CustomerCommunicationAttachment", kept));
+            Assert.True(fixture.Logged("CustomerCommunication", communication.ID));
+            Assert.True(fixture.Logged("CustomerCommunicationAttachment", kept));
         }
 
         [Fact]
@@ -333,7 +323,7 @@ namespace TORSATRA.Tests
             Assert.True(jobs.SaveJob(read));
             Assert.Equal(0, jobs.ReadJob(job.ID).ID);
             Assert.Equal(0, session.CustomInfoDataManager.ReadCustomInfo(read.CustomInfo.ID).ID);
-            Assert.True(Logged("Job", job.ID));
+            Assert.True(fixture.Logged("Job", job.ID));
         }
 
         [Fact]
@@ -375,8 +365,14 @@ namespace TORSATRA.Tests
             customer.ContactInfo.LastName = "Rollback";
             Assert.False(session.CustomerDataManager.SaveCustomer(customer));
             Assert.NotEqual(0, customer.ContactInfo.ID);
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM ContactInfo WHERE LastName = 'Rollback'"));
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM Customer WHERE Name IS NULL"));
+            Assert.Equal(0, fixture.Count("ContactInfo", "LastName", "Rollback"));
+            Assert.Equal(0, Convert.ToInt32(fixture.Scalar("SELECT COUNT(*) FROM Customer WHERE Name IS NULL")));
+
+            // The rolled-back rows' IDs are not handed out again.
+            customer.Name = "Retried";
+            Assert.True(session.CustomerDataManager.SaveCustomer(customer));
+            NewCustomer("C7r");
+            Assert.NotEqual("C7r", session.CustomerDataManager.ReadCustomer(customer.ID).ContactInfo.LastName);
         }
     }
 }

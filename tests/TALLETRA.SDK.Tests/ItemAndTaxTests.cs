@@ -22,16 +22,6 @@ namespace TORSATRA.Tests
             session = fixture.Session;
         }
 
-        int Count(string table, int id)
-        {
-            return Convert.ToInt32(fixture.Scalar("SELECT COUNT(*) FROM [" + table + "] WHERE ID = " + id));
-        }
-
-        bool Logged(string table, int id)
-        {
-            return Convert.ToInt32(fixture.Scalar("SELECT COUNT(*) FROM DatabaseUpdateLog WHERE IsDeleteAction = 1 AND TableName = '" + table + "' AND PrimaryKey = " + id)) == 1;
-        }
-
         Item NewItem(string code, Definition.ItemType type, ItemCategory category)
         {
             Item item = new Item();
@@ -102,9 +92,9 @@ namespace TORSATRA.Tests
             changed.MarkedForDeletion = true;
             Assert.True(items.SaveItem(changed));
             Assert.Equal(0, items.ReadItem(item.ID).ID);
-            Assert.Equal(0, Count("CustomInfo", customInfoID));
-            Assert.True(Logged("Item", item.ID));
-            Assert.True(Logged("CustomInfo", customInfoID));
+            Assert.Equal(0, fixture.Count("CustomInfo", "ID", customInfoID));
+            Assert.True(fixture.Logged("Item", item.ID));
+            Assert.True(fixture.Logged("CustomInfo", customInfoID));
         }
 
         [Fact]
@@ -153,7 +143,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(categories.SaveItemCategory(read));
             Assert.Equal(0, categories.ReadItemCategory(category.ID).ID);
-            Assert.True(Logged("ItemCategory", category.ID));
+            Assert.True(fixture.Logged("ItemCategory", category.ID));
         }
 
         [Fact]
@@ -191,9 +181,9 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(groups.SaveItemGroup(read));
             Assert.Equal(0, groups.ReadItemGroup(group.ID).ID);
-            Assert.Equal(0, Count("ItemGroupEntry", entry.ID) + Count("ItemGroupEntry", added.ID));
-            Assert.True(Logged("ItemGroup", group.ID));
-            Assert.True(Logged("ItemGroupEntry", added.ID));
+            Assert.Equal(0, fixture.Count("ItemGroupEntry", "ID", entry.ID) + fixture.Count("ItemGroupEntry", "ID", added.ID));
+            Assert.True(fixture.Logged("ItemGroup", group.ID));
+            Assert.True(fixture.Logged("ItemGroupEntry", added.ID));
         }
 
         [Fact]
@@ -219,7 +209,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(levels.SaveItemPriceLevel(read));
             Assert.Equal(0, levels.ReadItemPriceLevel(level.ID).ID);
-            Assert.True(Logged("ItemPriceLevel", level.ID));
+            Assert.True(fixture.Logged("ItemPriceLevel", level.ID));
         }
 
         SalesTax NewSalesTax(string code, params double[] rates)
@@ -264,9 +254,9 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(taxes.SaveSalesTax(read));
             Assert.Equal(0, taxes.ReadSalesTax(tax.ID).ID);
-            Assert.Equal(0, Count("SalesTaxEntry", first.ID));
-            Assert.True(Logged("SalesTax", tax.ID));
-            Assert.True(Logged("SalesTaxEntry", first.ID));
+            Assert.Equal(0, fixture.Count("SalesTaxEntry", "ID", first.ID));
+            Assert.True(fixture.Logged("SalesTax", tax.ID));
+            Assert.True(fixture.Logged("SalesTaxEntry", first.ID));
         }
 
         [Fact]
@@ -301,9 +291,9 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(groups.SaveSalesTaxGroup(read));
             Assert.Equal(0, groups.ReadSalesTaxGroup(group.ID).ID);
-            Assert.Equal(0, Count("SalesTaxGroupEntry", entry.ID));
-            Assert.True(Logged("SalesTaxGroup", group.ID));
-            Assert.True(Logged("SalesTaxGroupEntry", entry.ID));
+            Assert.Equal(0, fixture.Count("SalesTaxGroupEntry", "ID", entry.ID));
+            Assert.True(fixture.Logged("SalesTaxGroup", group.ID));
+            Assert.True(fixture.Logged("SalesTaxGroupEntry", entry.ID));
             Assert.Equal(city.ID, session.SalesTaxDataManager.ReadSalesTax(city.ID).ID);
         }
     }

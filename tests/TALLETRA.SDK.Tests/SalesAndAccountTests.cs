@@ -50,13 +50,6 @@ namespace TORSATRA.Tests
             return invoice;
         }
 
-        private long Count(string sql) { return Convert.ToInt64(db.Scalar(sql)); }
-
-        private bool Logged(string table, int id)
-        {
-            return Count("SELECT COUNT(*) FROM DatabaseUpdateLog WHERE IsDeleteAction = 1 AND TableName = '" + table + "' AND PrimaryKey = " + id) == 1;
-        }
-
         [Fact]
         public void Job32_InvoiceWithEntriesAndTaxesIsSavedReadAndDeleted()
         {
@@ -89,8 +82,8 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(invoices.SaveInvoice(read));
             Assert.Equal(0, invoices.ReadInvoice(invoice.ID).ID);
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM InvoiceEntry WHERE InvoiceID = " + invoice.ID));
-            Assert.True(Logged("Invoice", invoice.ID) && Logged("InvoiceSalesTax", read.InvoiceSalesTaxes[0].ID));
+            Assert.Equal(0, db.Count("InvoiceEntry", "InvoiceID", invoice.ID));
+            Assert.True(db.Logged("Invoice", invoice.ID) && db.Logged("InvoiceSalesTax", read.InvoiceSalesTaxes[0].ID));
         }
 
         [Fact]
@@ -114,8 +107,8 @@ namespace TORSATRA.Tests
             sale.MarkedForDeletion = true;
             Assert.True(session.InvoiceDataManager.SaveInvoice(sale));
             Assert.Equal(0, session.InvoiceDataManager.ReadCashSalePayment(payment.ID).ID);
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM TenderEntry WHERE CashSalePaymentID = " + payment.ID));
-            Assert.True(Logged("CashSalePayment", payment.ID));
+            Assert.Equal(0, db.Count("TenderEntry", "CashSalePaymentID", payment.ID));
+            Assert.True(db.Logged("CashSalePayment", payment.ID));
         }
 
         [Fact]
@@ -197,7 +190,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(referrals.SaveReferralHistory(read));
             Assert.Equal(0, referrals.ReadReferralHistory(referral.ID).ID);
-            Assert.True(Logged("ReferralHistory", referral.ID));
+            Assert.True(db.Logged("ReferralHistory", referral.ID));
         }
 
         private Tender NewTender(string description)
@@ -245,7 +238,7 @@ namespace TORSATRA.Tests
             Assert.Equal(0, payments.ReadCustomerPayment(payment.ID).ID);
             Assert.Empty(payments.ReadCustomerPaymentEntriesForInvoice(invoice.ID));
             Assert.Empty(session.TenderEntryDataManager.ReadCustomerPaymentTenderEntries(payment.ID));
-            Assert.True(Logged("CustomerPayment", payment.ID) && Logged("TenderEntry", read.TenderEntries[0].ID));
+            Assert.True(db.Logged("CustomerPayment", payment.ID) && db.Logged("TenderEntry", read.TenderEntries[0].ID));
         }
 
         [Fact]
@@ -271,7 +264,7 @@ namespace TORSATRA.Tests
             adjustment.MarkedForDeletion = true;
             Assert.True(adjustments.SaveAccountAdjustment(adjustment));
             Assert.Equal(0, adjustments.ReadAccountAdjustment(adjustment.ID).ID);
-            Assert.True(Logged("AccountAdjustment", adjustment.ID));
+            Assert.True(db.Logged("AccountAdjustment", adjustment.ID));
         }
 
         [Fact]
@@ -306,6 +299,40 @@ namespace TORSATRA.Tests
         }
 
         [Fact]
+        public void InvoiceBalanceRoundsEachEntryAsTheInvoiceDoes()
+        {
+            Customer customer = NewCustomer("HalfCent");
+            Invoice invoice = new Invoice { InvoiceNumber = "HC", InvoiceType = Def(Definition.InvoiceType.Invoice), Customer = customer, InvoiceDate = DateTime.Today };
+            invoice.QuoteStatus = session.DefinitionDataManager.ReadDefinition(Definition.QuoteStatus.Open);
+            invoice.InvoiceEntries.Add(new InvoiceEntry { Quantity = 2, UnitPrice = 14m });
+            invoice.InvoiceEntries.Add(new InvoiceEntry { UnitPrice = 45m });
+            invoice.InvoiceEntries.Add(new InvoiceEntry { Quantity = 1.5, UnitPrice = 3.35m });
+            Assert.True(session.InvoiceDataManager.SaveInvoice(invoice));
+            Assert.Equal(78.02m, invoice.TotalAmount(false));
+
+            NewPayment(customer, invoice, 78.02m, DateTime.Today, false);
+            InvoiceBalance balance = session.InvoiceDataManager.ReadInvoiceBalance(invoice.ID);
+            Assert.Equal(new[] { 78.02m, 0m }, new[] { balance.TotalAmount, balance.Balance });
+        }
+
+        [Fact]
+        public void APaymentOnAVoidedInvoiceIsACreditInEveryAccountView()
+        {
+            var account = session.CustomerAccountDataManager;
+            Customer customer = NewCustomer("VoidedInvoice");
+            DateTime paid = DateTime.Today.AddDays(-40);
+            Invoice invoice = NewInvoice(customer, Definition.InvoiceType.Invoice, paid);
+            NewPayment(customer, invoice, 20m, paid, false);
+            invoice.IsVoided = true;
+            Assert.True(session.InvoiceDataManager.SaveInvoice(invoice));
+
+            Assert.Equal(-20m, account.ReadCustomerAccountBalance(customer.ID).TotalBalance);
+            CustomerAccountBalanceAged aged = account.ReadCustomerAccountBalanceAged(customer.ID);
+            Assert.Equal(new[] { -20m, -20m }, new[] { aged.Balance31To60, aged.TotalBalance });
+            Assert.Equal(-20m, account.ReadCustomerAccountDetails(customer.ID, paid, DateTime.Today).Single(d => d.SourceTable == "CustomerPayment").Balance);
+        }
+
+        [Fact]
         public void Job40_PaymentTermIsSavedReadAndDeleted()
         {
             var terms = session.PaymentTermDataManager;
@@ -320,7 +347,7 @@ namespace TORSATRA.Tests
             term.MarkedForDeletion = true;
             Assert.True(terms.SavePaymentTerm(term));
             Assert.Equal(0, terms.ReadPaymentTerm(term.ID).ID);
-            Assert.True(Logged("PaymentTerm", term.ID));
+            Assert.True(db.Logged("PaymentTerm", term.ID));
         }
 
         [Fact]
@@ -339,7 +366,7 @@ namespace TORSATRA.Tests
             read.MarkedForDeletion = true;
             Assert.True(tenders.SaveTender(read));
             Assert.Equal(0, tenders.ReadTender(tender.ID).ID);
-            Assert.True(Logged("Tender", tender.ID));
+            Assert.True(db.Logged("Tender", tender.ID));
         }
 
         [Fact]
@@ -357,11 +384,11 @@ namespace TORSATRA.Tests
 
             entry.Amount = 25m;
             Assert.True(entries.SaveTenderEntry(entry));
-            Assert.Equal("4111", entries.ReadTenderEntry(entry.ID).CardNumber);
+            Assert.Equal(25m, entries.ReadTenderEntry(entry.ID).Amount);
             entry.MarkedForDeletion = true;
             Assert.True(entries.SaveTenderEntry(entry));
             Assert.Empty(entries.ReadCustomerPaymentTenderEntries(payment.ID));
-            Assert.True(Logged("TenderEntry", entry.ID));
+            Assert.True(db.Logged("TenderEntry", entry.ID));
         }
     }
 }

@@ -10,11 +10,17 @@ namespace TORSATRA.Tests
     /// <summary>
     /// Job 1 (Session) and job 49 (Resource.ReadFile of the schema script).
     /// </summary>
-    public class SessionTests
+    public class SessionTests : IDisposable
     {
         public SessionTests()
         {
             TestDatabase.UseRoot();
+        }
+
+        public void Dispose()
+        {
+            Sql.ReleaseConnection();
+            TestDatabase.DeleteRoot();
         }
 
         [Fact]

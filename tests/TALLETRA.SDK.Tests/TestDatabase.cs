@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using TORSATRA.Framework;
 using TORSATRA.SqlDriver;
@@ -48,21 +49,48 @@ namespace TORSATRA.Tests
         }
 
         /// <summary>
-        /// Runs a query on the session's database and returns its first column of its first row.
+        /// Runs a query on the session's database and returns its first column of its first row;
+        /// the values are its parameters @p0, @p1 and so on.
         /// </summary>
-        public object Scalar(string sql)
+        public object Scalar(string sql, params object[] values)
         {
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
-                System.Data.DataRow row = Sql.GetSingleRow(Sql.ExecuteDataSet(Sql.CreateCommand(sql, connection)));
+                CommandWrapper command = Sql.CreateCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++)
+                    command.AddParameter("@p" + i, values[i] is int ? SqlDbType.Int : SqlDbType.NVarChar).Value = values[i];
+                DataRow row = Sql.GetSingleRow(Sql.ExecuteDataSet(command));
                 return row == null ? null : row[0];
             }
+        }
+
+        /// <summary>
+        /// The rows of the table whose column holds the value.
+        /// </summary>
+        public int Count(string table, string column, object value)
+        {
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM [" + table + "] WHERE [" + column + "] = @p0", value));
+        }
+
+        /// <summary>
+        /// Whether the delete of the table's row was logged.
+        /// </summary>
+        public bool Logged(string table, int id)
+        {
+            return Convert.ToInt32(Scalar("SELECT COUNT(*) FROM DatabaseUpdateLog WHERE IsDeleteAction = 1 AND TableName = @p0 AND PrimaryKey = @p1", table, id)) == 1;
+        }
+
+        public static void DeleteRoot()
+        {
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
         }
 
         public void Dispose()
         {
             Session.Dispose();
             Sql.ReleaseConnection();
+            DeleteRoot();
         }
     }
 }
