@@ -243,6 +243,8 @@ namespace System.Data.SqlClient
             }
         }
 
+        private const string CountersTable = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
+
         /// <summary>
         /// The AUTOINCREMENT counters that stand for IDENTITY roll back with the transaction, but
         /// SQL Server never hands out an identity value twice: after a rollback each counter is
@@ -253,7 +255,7 @@ namespace System.Data.SqlClient
             Dictionary<string, long> counters = new Dictionary<string, long>();
             using (SqliteCommand command = Connection.CreateCommand())
             {
-                command.CommandText = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
+                command.CommandText = CountersTable;
                 if (command.ExecuteScalar() == null)
                     return counters;
                 command.CommandText = "SELECT name, seq FROM sqlite_sequence";
@@ -268,7 +270,7 @@ namespace System.Data.SqlClient
         {
             using (SqliteCommand command = Connection.CreateCommand())
             {
-                command.CommandText = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
+                command.CommandText = CountersTable;
                 if (command.ExecuteScalar() == null)
                     return;
                 command.CommandText =

@@ -17,8 +17,6 @@ namespace TORSATRA.Tests
             "\t[DBRowVersion] [timestamp] NOT NULL,\r\n CONSTRAINT [PK_Item] PRIMARY KEY CLUSTERED ([ID] ASC)\r\n) ON [PRIMARY]\r\nGO\r\n" +
             "INSERT INTO [Item] ([Code]) VALUES (N'A1')\r\nGO\r\n";
 
-        private static readonly string Server = Environment.MachineName + @"\SQLEXPRESS";
-
         private readonly string root = Path.Combine(Path.GetTempPath(), "talletra-sqlserver-" + Guid.NewGuid().ToString("N"));
         private readonly DatabaseManager manager = new DatabaseManager();
         private string error;
@@ -39,7 +37,7 @@ namespace TORSATRA.Tests
 
         private static string ConnectionString(string database, string server = null)
         {
-            return "Data Source=" + (server ?? Server) + ";Initial Catalog=" + database + ";Integrated Security=True";
+            return "Data Source=" + (server ?? TestDatabase.Server) + ";Initial Catalog=" + database + ";Integrated Security=True";
         }
 
         private string Create(string database)
@@ -142,8 +140,8 @@ namespace TORSATRA.Tests
             Create("Shop");
             Create("Archive");
             MaintenanceManager maintenance = MaintenanceManager.CreateIfSQLInstalled(out error);
-            Assert.Contains(Server.ToUpperInvariant(), maintenance.GetSqlServers());
-            Assert.Equal(new List<string> { Server }, maintenance.GetLocalSqlServers());
+            Assert.Contains(TestDatabase.Server.ToUpperInvariant(), maintenance.GetSqlServers());
+            Assert.Equal(new List<string> { TestDatabase.Server }, maintenance.GetLocalSqlServers());
             Assert.Equal(new List<string> { "Archive", "Shop" }, Databases());
 
             List<string> databases = new List<string> { "stale" };
