@@ -245,8 +245,14 @@ namespace TORSATRA.Framework
             // The ciphertext is at least as long as the plaintext, so this buffer is large enough.
             // Any unused tail stays zero.
             byte[] decryptedFromStream = new byte[encryptedBytes.Length];
-            // A single Read is assumed to return the whole plaintext.
-            decrypt.Read(decryptedFromStream, 0, decryptedFromStream.Length);
+            // Reads until the stream ends, since a single Read may return only part of the plaintext.
+            int totalRead = 0;
+            int bytesRead;
+            while (totalRead < decryptedFromStream.Length &&
+                (bytesRead = decrypt.Read(decryptedFromStream, totalRead, decryptedFromStream.Length - totalRead)) > 0)
+            {
+                totalRead += bytesRead;
+            }
 
             string decryptedString = unicodeEncoding.GetString(decryptedFromStream);
 
