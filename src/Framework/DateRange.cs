@@ -47,8 +47,7 @@ namespace TORSATRA.Framework {
 
         public bool Contains(DateRange dateRange) {
             return StartDate <= dateRange.StartDate &&
-                endDate >= dateRange.EndDate &&
-                dateRange.startDate != dateRange.endDate;
+                endDate >= dateRange.EndDate;
         }
 
         public bool Contains(DateTime date) {
