@@ -147,8 +147,10 @@ namespace TORSATRA.Framework {
                 if (webResponse == null) {
                     return null;
                 }
-                StreamReader readStream = new StreamReader(webResponse.GetResponseStream());
-                return readStream.ReadToEnd().Trim();
+                using (webResponse)
+                using (StreamReader readStream = new StreamReader(webResponse.GetResponseStream())) {
+                    return readStream.ReadToEnd().Trim();
+                }
             } catch (WebException err) {
                 EventManager.LogException(err);
             }
