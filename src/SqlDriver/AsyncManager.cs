@@ -36,10 +36,14 @@ namespace TORSATRA.SqlDriver
         /// </summary>
         public void Dispose()
         {
-            // Only the command is disposed; its connection is released by GetDataSet, so a manager
-            // disposed before GetDataSet leaves the connection open.
+            // The command and its connection are both released here, even if GetDataSet was never
+            // called.
             if (this.command != null)
             {
+                if (this.command.Connection != null)
+                {
+                    this.command.Connection.Dispose();
+                }
                 this.command.Dispose();
                 this.command = null;
             }
