@@ -230,7 +230,8 @@ namespace TORSATRA.SqlDriver
             {
                 // Expects the command to end with a SELECT of the new identity; a null or DBNull
                 // scalar converts to 0 and is reported as failure.
-                newID   =   Convert.ToInt32(commandWrapper.Command.ExecuteScalar());
+                object  scalar  =   commandWrapper.Command.ExecuteScalar();
+                newID   =   (scalar == DBNull.Value) ? 0 : Convert.ToInt32(scalar);
                 success =   (newID != 0);
             }
             catch (SqlException ee)
