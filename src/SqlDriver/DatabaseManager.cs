@@ -298,11 +298,15 @@ namespace TORSATRA.SqlDriver
 
             MaintenanceManager manager = MaintenanceManager.CreateIfSQLInstalled(out errorMessage);
 
-            // If SQL Server components are missing the manager is null and the method still
-            // returns true. The caller has to look at errorMessage in that case.
+            // If SQL Server components are missing the manager is null and the method
+            // returns false. errorMessage carries the reason in that case.
             if (manager != null)
             {
                 result = manager.BackupDatabase(connectionString, backupFilename, backupPassword, out errorMessage);
+            }
+            else
+            {
+                result = false;
             }
 
             return result;
@@ -326,11 +330,15 @@ namespace TORSATRA.SqlDriver
 
             MaintenanceManager manager = MaintenanceManager.CreateIfSQLInstalled(out errorMessage);
 
-            // As with backup, a missing SQL Server installation returns true while errorMessage
+            // As with backup, a missing SQL Server installation returns false while errorMessage
             // carries the reason.
             if (manager != null)
             {
                 result = manager.RestoreDatabase(connectionString, backupFilename, backupPassword, out errorMessage);
+            }
+            else
+            {
+                result = false;
             }
 
             return result;
@@ -352,11 +360,15 @@ namespace TORSATRA.SqlDriver
 
             MaintenanceManager manager = MaintenanceManager.CreateIfSQLInstalled(out errorMessage);
 
-            // As with backup, a missing SQL Server installation returns true while errorMessage
+            // As with backup, a missing SQL Server installation returns false while errorMessage
             // carries the reason.
             if (manager != null)
             {
                 result = manager.DeleteDatabase(connectionString, out errorMessage);
+            }
+            else
+            {
+                result = false;
             }
 
             return result;
