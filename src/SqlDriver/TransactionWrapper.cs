@@ -53,7 +53,26 @@ namespace TORSATRA.SqlDriver {
 
             // Each wrapper holds its own connection, opened after the scope exists so it can
             // enlist in the transaction.
-            this.connectionWrapper = connectionManager.GetConnection();
+            try
+            {
+                this.connectionWrapper = connectionManager.GetConnection();
+            }
+            catch
+            {
+                // Undo this wrapper's share of the nesting, releasing the scope if this one owned it.
+                TransactionWrapper.counter--;
+                if (TransactionWrapper.counter <= 0)
+                {
+                    TransactionWrapper.counter = 0;
+                    if (TransactionWrapper.scope != null)
+                    {
+                        System.Transactions.TransactionScope ownedScope = TransactionWrapper.scope;
+                        TransactionWrapper.scope = null;
+                        ownedScope.Dispose();
+                    }
+                }
+                throw;
+            }
         }
 
 
