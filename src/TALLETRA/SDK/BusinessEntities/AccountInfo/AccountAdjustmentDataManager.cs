@@ -33,8 +33,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 
                 CommandWrapper command = Sql.CreateCommand(sql, connection);
                 Sql.SetParameter(command, "@customerID", Schema.AccountAdjustment.CustomerID, customerID);
-                Sql.SetParameter(command, "@startDate", Schema.AccountAdjustment.Date, startDate);
-                Sql.SetParameter(command, "@endDate", Schema.AccountAdjustment.Date, endDate.AddDays(1));
+                Sql.SetParameter(command, "@startDate", Schema.AccountAdjustment.Date, startDate.Date);
+                Sql.SetParameter(command, "@endDate", Schema.AccountAdjustment.Date, endDate.Date.AddDays(1));
 
                 DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
                 if (table != null)
