@@ -219,9 +219,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 			command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			retVal &= Sql.Execute(command, out rowsAffected);
 
-			// The entity is marked clean even when the update fails, so a retried Save will not
+			// The entity is marked clean only when the update succeeds, so a retried Save will
 			// try the update again.
-			entity.IsDirty = false;
+			if(retVal)
+			{
+				entity.IsDirty = false;
+			}
 			return retVal;
 		}
 		
