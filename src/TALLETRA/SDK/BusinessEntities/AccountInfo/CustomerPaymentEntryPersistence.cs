@@ -203,8 +203,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 			command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			
 			success = success && Sql.Execute(command, out rowsAffected);
-			// IsDirty is cleared even when the update fails.
-			entity.IsDirty = false;
+			// IsDirty is cleared only when the update succeeds.
+			if (success) entity.IsDirty = false;
 
 			return success;
 		}
