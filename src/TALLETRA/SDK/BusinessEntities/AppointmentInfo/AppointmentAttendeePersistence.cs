@@ -209,8 +209,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 
             success &= Sql.Execute(command, out delta);
-            // The dirty flag is cleared whether or not the update succeeded.
-            entity.IsDirty = false;
+            // The dirty flag is cleared only when the update succeeded.
+            if (success)
+            {
+                entity.IsDirty = false;
+            }
 
             return success;
         }
