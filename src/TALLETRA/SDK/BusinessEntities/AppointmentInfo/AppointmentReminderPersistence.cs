@@ -181,7 +181,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 			AddParameters(commandUpdate, entity);
 			commandUpdate.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			success &= Sql.Execute(commandUpdate, out rowsAffected);
-			entity.IsDirty = false;
+			if (success)
+			{
+				entity.IsDirty = false;
+			}
 			return success;
 		}
 
