@@ -192,7 +192,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             // @id is added after the shared parameters because only UPDATE uses it.
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
             status &= Sql.Execute(command, out numRowsAffected);
-            entity.IsDirty = false;
+            if (status)
+            {
+                entity.IsDirty = false;
+            }
             return status;
         }
 
