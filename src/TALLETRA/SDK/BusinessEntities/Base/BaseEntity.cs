@@ -77,8 +77,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 				if (getMethod != null)
 				{
 					object value = getMethod.Invoke(this, null);
-					// A property that returns null throws NullReferenceException here.
-					if (value.GetType() != typeof(string))
+					// A property that returns null yields an empty string.
+					if (value == null)
+					{
+						result = string.Empty;
+					}
+					else if (value.GetType() != typeof(string))
 					{
 						ArgumentValidation.Fail(string.Format("Expected a string return type, but got a [{0}].", value.GetType().ToString()));
 					}
