@@ -226,8 +226,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 
 			success &= Sql.Execute(cmd, out recordsAffected);
 
-			// The dirty flag is cleared whatever Execute returned.
-			entity.IsDirty = false;
+			// The dirty flag is cleared only once Execute succeeded.
+			if (success)
+			{
+				entity.IsDirty = false;
+			}
 
 			return success;
 		}
