@@ -154,8 +154,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 			command.AddParameter("@id", System.Data.SqlDbType.Int).Value = entity.ID;
 			result &= TORSATRA.SqlDriver.Sql.Execute(command, out rowsAffected);
 			
-			// The entity is marked clean even if Execute failed, so callers must check the result.
-			entity.IsDirty = false;
+			// The entity is marked clean only when Execute succeeded, so a failed update can be saved again.
+			if (result)
+				entity.IsDirty = false;
 			return result;
 		}
 		
