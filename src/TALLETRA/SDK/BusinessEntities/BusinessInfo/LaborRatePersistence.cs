@@ -229,9 +229,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 			AddParameters(command, entity);
 			command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
 			updated &= Sql.Execute(command, out errorCode);
-			// The dirty flag is cleared even when the update fails, so the change is not retried
-			// by the next Save unless the entity is changed again.
-			entity.IsDirty = false;
+			// The dirty flag is cleared only when the update succeeds, so a failed change is
+			// retried by the next Save.
+			entity.IsDirty = !updated;
 			return updated;
 		}
 
