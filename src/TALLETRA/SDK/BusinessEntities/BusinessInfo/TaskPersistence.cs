@@ -214,8 +214,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			success &= Sql.Execute(cmd, out recordsAffected);
 
-			// The dirty flag is cleared whatever the outcome of the execute.
-			entity.IsDirty = false;
+			// The dirty flag is cleared only when the execute succeeded.
+			if (success)
+			{
+				entity.IsDirty = false;
+			}
 
 			return success;
 		}
