@@ -198,7 +198,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             isSuccessful &= Sql.Execute(command, out rowsAffected);
 
             // mark some states
-            entity.IsDirty = false;
+            if (isSuccessful)
+            {
+                entity.IsDirty = false;
+            }
 
             return isSuccessful;
         }
