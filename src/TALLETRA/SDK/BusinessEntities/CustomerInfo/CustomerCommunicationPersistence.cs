@@ -293,9 +293,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
             
             success &= Sql.Execute(command, out rowsAffected);
 
-            // Cleared whether or not the update succeeded; a failed save leaves the entity looking
-            // clean.
-            entity.IsDirty = false;
+            // Cleared only when the update succeeded, so a failed save keeps the entity dirty.
+            if (success)
+            {
+                entity.IsDirty = false;
+            }
 
             return success;
         }
