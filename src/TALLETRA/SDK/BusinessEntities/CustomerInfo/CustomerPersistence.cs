@@ -267,7 +267,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 			
 			success &= Sql.Execute(command, out rowsAffected);
 
-			entity.IsDirty = false;
+			if (success)
+			{
+				entity.IsDirty = false;
+			}
 
 			return success;
 		}
