@@ -185,8 +185,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 
 			success &= Sql.Execute(updateCommand, out rowsAffected);
 
-			// The dirty flag is cleared even if the update failed.
-			entity.IsDirty = false;
+			// The dirty flag is cleared only if the update succeeded.
+			if (success)
+			{
+				entity.IsDirty = false;
+			}
 			
 			return success;
 		}
