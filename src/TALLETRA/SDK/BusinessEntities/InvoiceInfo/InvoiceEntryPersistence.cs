@@ -218,8 +218,9 @@ internal static class InvoiceEntryPersistence
 		int rowCount = 0;
 		result &= Sql.Execute(command, out rowCount);
 		
-		// IsDirty is cleared whatever the result of the update.
-		entity.IsDirty = false;
+		// IsDirty is cleared only when the update succeeds.
+		if (result)
+			entity.IsDirty = false;
 		
 		return result;
 	}
