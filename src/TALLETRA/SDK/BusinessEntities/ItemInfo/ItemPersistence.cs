@@ -254,8 +254,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// Cleared whether or not the update succeeded.
-			entity.IsDirty = false;
+			// Cleared only when the update succeeded.
+			if (success)
+				entity.IsDirty = false;
 		
 			return success;
 		}
