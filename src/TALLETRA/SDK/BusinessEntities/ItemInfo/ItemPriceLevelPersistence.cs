@@ -180,8 +180,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// IsDirty is cleared even when the update failed.
-			entity.IsDirty  = false;
+			// IsDirty is cleared only when the update succeeded.
+			if (success)
+			{
+				entity.IsDirty  = false;
+			}
 			
 			return success;
 		}
