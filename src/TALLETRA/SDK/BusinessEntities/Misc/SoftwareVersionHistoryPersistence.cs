@@ -207,8 +207,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
             // The number of rows changed is ignored, so a missing row still reports success.
             success &= Sql.Execute(command, out recordsAffected);
 
-            // Cleared even when the update fails.
-            entity.IsDirty = false;
+            // Cleared only when the update succeeds.
+            if (success)
+            {
+                entity.IsDirty = false;
+            }
 
             return success;
         }
