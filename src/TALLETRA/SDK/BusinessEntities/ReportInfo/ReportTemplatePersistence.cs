@@ -178,7 +178,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ReportInfo
 
 			success &= Sql.Execute(updateCommand, out rowsAffected);
 
-			entity.IsDirty = false;
+			if (success)
+			{
+				entity.IsDirty = false;
+			}
 			
 			return success;
 		}
