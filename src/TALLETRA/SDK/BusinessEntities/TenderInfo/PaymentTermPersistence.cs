@@ -193,9 +193,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo
 			
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// IsDirty is cleared whether or not the update succeeded, so a failed save will not be
-			// retried just because the entity is still dirty.
-			entity.IsDirty  = false;
+			// IsDirty is cleared only when the update succeeded, so a failed save is retried
+			// because the entity is still dirty.
+			if (success)
+				entity.IsDirty  = false;
 			
 			return success;
 		}
