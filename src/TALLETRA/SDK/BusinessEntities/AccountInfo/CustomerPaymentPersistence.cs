@@ -174,9 +174,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo {
 		    command.AddParameter("@id", System.Data.SqlDbType.Int).Value = entity.ID;
 			
             saved &= Sql.Execute(command, out rowsAffected);
-            // Cleared whatever the execution result is, so a failed update is not retried by a
-            // later save unless the entity changes again.
-            entity.IsDirty = false;
+            if (saved)
+                entity.IsDirty = false;
             return saved;
         }
 

@@ -305,7 +305,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 
             result &= Sql.Execute(command, out rowsAffected);
 
-            entity.IsDirty = false;
+            if (result)
+                entity.IsDirty = false;
 
             return result;
         }

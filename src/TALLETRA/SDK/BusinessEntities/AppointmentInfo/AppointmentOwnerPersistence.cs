@@ -167,7 +167,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 
             success &= Sql.Execute(command, out delta);
-            entity.IsDirty = false;
+            if (success)
+                entity.IsDirty = false;
 
             return success;
         }

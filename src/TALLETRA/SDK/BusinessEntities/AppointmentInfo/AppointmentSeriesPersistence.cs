@@ -151,9 +151,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             AddParameters(command, entity);
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
             status &= Sql.Execute(command, out numRowsAffected);
-            // The entity is marked clean even when Execute reports failure. The caller must rely
-            // on the returned status, not on IsDirty.
-            entity.IsDirty = false;
+            if (status)
+                entity.IsDirty = false;
             return status;
         }
 

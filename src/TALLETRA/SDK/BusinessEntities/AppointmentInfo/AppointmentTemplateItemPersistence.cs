@@ -258,7 +258,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 			
 			result &= Sql.Execute(command, out rowCount);
 			
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 			
 			return result;
 		}

@@ -277,7 +277,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 			
 			result &= Sql.Execute(cmd, out rowsAffected);
 
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 
 			return result;
 		}

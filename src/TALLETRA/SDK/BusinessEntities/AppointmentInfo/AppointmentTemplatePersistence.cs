@@ -205,8 +205,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 			command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 
 			returnValue &= Sql.Execute(command, out rowsAffected);
-			// IsDirty is cleared even if the update failed; callers must use the return value.
-			entity.IsDirty = false;
+			if (returnValue)
+				entity.IsDirty = false;
 			return returnValue;
 		}
 

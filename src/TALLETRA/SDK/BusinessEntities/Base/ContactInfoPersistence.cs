@@ -193,7 +193,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 
 			success &= Sql.Execute(cmd, out recordsAffected);
 
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 
 			return success;
 		}

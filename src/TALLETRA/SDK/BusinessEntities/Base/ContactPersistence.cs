@@ -245,8 +245,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 			AddParameters(command, entity);
 			command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
 			updated &= Sql.Execute(command, out errorCode);
-			// The dirty flag is cleared even when the update fails.
-			entity.IsDirty = false;
+			if (updated)
+				entity.IsDirty = false;
 			return updated;
 		}
 

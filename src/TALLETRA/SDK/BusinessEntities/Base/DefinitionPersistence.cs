@@ -190,8 +190,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 			AddParameters(command, entity);
 			command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			result &= Sql.Execute(command, out rowsAffected);
-			// The entity is marked clean whether or not the update succeeded.
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 			return result;
 		}
 		

@@ -188,7 +188,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			success &= Sql.Execute(command, out rowsAffected);
 
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 
 			return success;
 		}

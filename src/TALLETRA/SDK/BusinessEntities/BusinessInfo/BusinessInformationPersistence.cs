@@ -226,7 +226,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             AddParameters(command, entity);
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
             isSuccess &= Sql.Execute(command, out rowsAffected);
-            entity.IsDirty = false;
+            if (isSuccess)
+                entity.IsDirty = false;
             return isSuccess;
         }
         private static void AddParameters(CommandWrapper command, BusinessInformation entity)

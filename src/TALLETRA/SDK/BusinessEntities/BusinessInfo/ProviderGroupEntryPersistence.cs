@@ -282,8 +282,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
             result &= Sql.Execute(command, out rowsAffected);
 
-            // The entity is marked clean even when the update reports failure or affects no rows.
-            entity.IsDirty = false;
+            if (result)
+                entity.IsDirty = false;
 
             return result;
         }

@@ -231,9 +231,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 			AddParameters(command, entity);
 			command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
 			updated &= Sql.Execute(command, out errorCode);
-			// The dirty flag is cleared even when the update fails, so a failed update is not
-			// retried by the next Save unless the entity is changed again.
-			entity.IsDirty = false;
+			if (updated)
+				entity.IsDirty = false;
 			return updated;
 		}
 

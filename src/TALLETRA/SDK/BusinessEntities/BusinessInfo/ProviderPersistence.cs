@@ -209,9 +209,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 			command.AddParameter("@id", System.Data.SqlDbType.Int).Value = entity.ID;
 			result &= TORSATRA.SqlDriver.Sql.Execute(command, out rowsAffected);
 			
-			// The entity is marked clean even if Execute failed. Only the returned bool shows a
-			// failure.
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 			return result;
 		}
 		

@@ -184,7 +184,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             AddParameters(command, entity);
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
             saved &= Sql.Execute(command, out rowsAffected);
-            entity.IsDirty = false;
+            if (saved)
+                entity.IsDirty = false;
 
             return saved;
         }

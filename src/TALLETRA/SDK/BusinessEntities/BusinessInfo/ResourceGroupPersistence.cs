@@ -177,9 +177,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// The entity is cleared as dirty regardless of success, and a zero row count is not
-			// treated as failure.
-			entity.IsDirty = false;
+			// A zero row count is not treated as failure.
+			if (success)
+				entity.IsDirty = false;
 			
 			return success;		
 		}

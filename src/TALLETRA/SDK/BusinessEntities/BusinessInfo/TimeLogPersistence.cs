@@ -167,9 +167,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			success &= Sql.Execute(command, out rowsAffected);
 
-			// Cleared even when the update failed, so a later Save skips this entity unless it is
-			// edited again.
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 
 			return success;
 		}

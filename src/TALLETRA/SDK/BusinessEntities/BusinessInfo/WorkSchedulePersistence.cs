@@ -286,9 +286,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// The entity is marked clean whatever the result of Execute, and the affected row
-			// count is not checked.
-			entity.IsDirty = false;
+			// The affected row count is not checked.
+			if (success)
+				entity.IsDirty = false;
 			
 			return success;		
 		}

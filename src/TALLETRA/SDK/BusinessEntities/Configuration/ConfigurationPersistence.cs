@@ -246,8 +246,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Configuration
 			command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			success &= Sql.Execute(command, out rowsAffected);
 
-			// The entity is marked clean even when the update fails or matches no row.
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
             return success;
         }
 

@@ -231,8 +231,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 
 			success &= Sql.Execute(cmd, out rowCount);
 
-			// Cleared regardless of success, as in Create.
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 
 			return success;
 		}

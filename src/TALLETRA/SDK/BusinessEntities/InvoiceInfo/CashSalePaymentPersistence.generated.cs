@@ -246,7 +246,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
             isSuccessful &= Sql.Execute(command, out rowsAffected);
 
             // mark some states
-            entity.IsDirty = false;
+            if (isSuccessful)
+                entity.IsDirty = false;
 
             return isSuccessful;
         }

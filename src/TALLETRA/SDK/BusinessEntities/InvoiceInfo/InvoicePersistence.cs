@@ -222,7 +222,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo {
 			command.AddParameter( "@id", SqlDbType.Int ).Value = entity.ID;
 			success &= Sql.Execute( command, out rowsAffected );
 
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 
 			return success;
 		}

@@ -263,7 +263,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 			
 			success &= Sql.Execute(command, out rowsAffected);
 
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 
 			return success;
 		}

@@ -204,8 +204,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 
 			result &= Sql.Execute(command, out rows);
 
-			// Cleared even when the update fails, so a failed save is not retried automatically.
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 			return result;
 		}
 

@@ -167,9 +167,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			command.AddParameter("@id", System.Data.SqlDbType.Int).Value = entity.ID;
 			result &= TORSATRA.SqlDriver.Sql.Execute(command, out rowsAffected);
 			
-			// The entity is marked clean even when Execute reports failure. Callers must check the
-			// returned bool.
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 			return result;
 		}
 		

@@ -215,9 +215,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// Cleared regardless of success, and rowsAffected is not checked, so an update
-			// matching no row still reports success.
-			entity.IsDirty = false;
+			// rowsAffected is not checked, so an update matching no row still reports
+			// success.
+			if (success)
+				entity.IsDirty = false;
 		
 			return success;
 		}

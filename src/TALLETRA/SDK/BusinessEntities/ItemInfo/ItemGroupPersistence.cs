@@ -195,9 +195,8 @@ WHERE ID = @id";
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
             success &= Sql.Execute(command, out rowsAffected);
 
-            // The dirty flag is cleared whatever the result, so a failed update is not retried by
-            // a later Save unless the entity is changed again.
-            entity.IsDirty = false;
+            if (success)
+                entity.IsDirty = false;
 
             return success;
         }

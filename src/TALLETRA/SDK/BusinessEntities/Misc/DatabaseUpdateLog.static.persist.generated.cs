@@ -170,7 +170,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc {
 
 			success &= Sql.Execute(updateCommand, out rowsAffected);
 
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 			return success;
 		}
  

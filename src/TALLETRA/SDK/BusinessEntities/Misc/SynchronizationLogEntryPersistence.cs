@@ -236,8 +236,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 			
 			success &= Sql.Execute(command, out rowsAffected);
 			
-			// IsDirty is cleared even if the update failed.
-			entity.IsDirty  = false;
+			if (success)
+				entity.IsDirty  = false;
 			
 			return success;
 		}

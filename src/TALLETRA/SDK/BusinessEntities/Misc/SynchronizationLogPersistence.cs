@@ -172,8 +172,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 			AddParameters(commandUpdate, entity);
 			commandUpdate.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			success &= Sql.Execute(commandUpdate, out rowsAffected);
-			// Cleared even on failure, so the entity no longer reports unsaved changes.
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 			return success;
 		}
 

@@ -217,8 +217,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo {
 
             ok = ok && Sql.Execute(command, out recordsAffected);
 
-            // IsDirty is cleared whether or not the update succeeded.
-            entity.IsDirty = false;
+            if (ok)
+                entity.IsDirty = false;
 
             return ok;
         }

@@ -213,8 +213,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo {
 
             ok = ok && Sql.Execute(command, out recordsAffected);
 
-            // IsDirty is cleared whatever the result of the update.
-            entity.IsDirty = false;
+            if (ok)
+                entity.IsDirty = false;
 
             return ok;
         }

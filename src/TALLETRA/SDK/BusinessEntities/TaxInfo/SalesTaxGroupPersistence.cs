@@ -167,9 +167,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo
 
             success &=  Sql.Execute(cmd, out recordsAffected);
 
-            // Cleared regardless of success, so a failed update is not retried by a later Save
-            // unless the entity is changed again.
-            entity.IsDirty          =   false;
+            if (success)
+                entity.IsDirty          =   false;
 
             return  success;
         }

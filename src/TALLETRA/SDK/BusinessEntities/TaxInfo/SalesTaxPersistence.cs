@@ -156,9 +156,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo
 			AddParameters(commandUpdate, entity);
 			commandUpdate.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			success &= Sql.Execute(commandUpdate, out rowsAffected);
-			// IsDirty is cleared whether or not the update succeeded, so a failed save is not
-			// retried by a later Save call.
-			entity.IsDirty = false;
+			if (success)
+				entity.IsDirty = false;
 			return success;
 		}
 

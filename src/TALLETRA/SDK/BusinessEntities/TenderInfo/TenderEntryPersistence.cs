@@ -326,7 +326,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo
             // success.
             success &= Sql.Execute(command, out recordsAffected);
 
-            entity.IsDirty = false;
+            if (success)
+                entity.IsDirty = false;
 
             return success;
         }

@@ -261,7 +261,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo
 			command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 			result &= SQL.Execute(command, out recordsAffected);
 
-			entity.IsDirty = false;
+			if (result)
+				entity.IsDirty = false;
 
 			return result;
 		}
