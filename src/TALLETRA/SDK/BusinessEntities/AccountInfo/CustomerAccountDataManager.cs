@@ -31,8 +31,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 
 				CommandWrapper command = Sql.CreateCommand(commandString, connection);
 				Sql.SetParameter(command, "@customerID", Schema.View.CustomerAccountDetail.CustomerID, customerID);
-				Sql.SetParameter(command, "@startDate", Schema.View.CustomerAccountDetail.Date, startDate);
-				Sql.SetParameter(command, "@endDate", Schema.View.CustomerAccountDetail.Date, endDate.AddDays(1));
+				Sql.SetParameter(command, "@startDate", Schema.View.CustomerAccountDetail.Date, startDate.Date);
+				Sql.SetParameter(command, "@endDate", Schema.View.CustomerAccountDetail.Date, endDate.Date.AddDays(1));
 				DataTable dataTable = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
 				if (dataTable != null)
 				{

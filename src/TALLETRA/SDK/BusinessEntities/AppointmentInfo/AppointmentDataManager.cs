@@ -209,7 +209,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
                 CommandWrapper sqlCommand = Sql.CreateCommand(commandText, sqlConnection);
 
                 Sql.SetParameter(sqlCommand, "@startDate", Schema.Appointment.AppointmentTime, startDate);
-                Sql.SetParameter(sqlCommand, "@endDate", Schema.Appointment.AppointmentTime, endDate);
+                Sql.SetParameter(sqlCommand, "@endDate", Schema.Appointment.AppointmentTime, endDate.Date);
                 Sql.SetParameter(sqlCommand, "@providerID", Schema.Provider.ID, providerID);
 
                 DataTable recordset = Sql.GetSingleTable(Sql.ExecuteDataSet(sqlCommand));
@@ -253,7 +253,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
                 Sql.SetParameter(sqlCommand, "@startDate", Schema.Appointment.AppointmentTime, startDate);
                 // The extra day is added here rather than in SQL, with the same effect as in the
                 // provider query: all of endDate is included.
-                Sql.SetParameter(sqlCommand, "@endDate", Schema.Appointment.AppointmentTime, endDate.AddDays(1));
+                Sql.SetParameter(sqlCommand, "@endDate", Schema.Appointment.AppointmentTime, endDate.Date.AddDays(1));
                 Sql.SetParameter(sqlCommand, "@resourceID", Schema.Provider.ID, resourceID);
 
                 DataTable recordset = Sql.GetSingleTable(Sql.ExecuteDataSet(sqlCommand));

@@ -50,7 +50,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
                 // Adding one day and using "<" includes the whole final day. For example, with an
                 // end date of March 5, anything before March 6 00:00 is returned, including 23:59
                 // on March 5.
-                Sql.SetParameter(command, "@endDate", Schema.Invoice.InvoiceDate, endDate.AddDays(1));
+                Sql.SetParameter(command, "@endDate", Schema.Invoice.InvoiceDate, endDate.Date.AddDays(1));
 
                 DataTable result = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
                 if (result != null)
