@@ -257,6 +257,9 @@ namespace TORSATRA.Tests
             Assert.Equal(adjustment.ID, adjustments.ReadAccountAdjustments(customer.ID, june, june.AddDays(29)).Single().ID);
             Assert.Empty(adjustments.ReadAccountAdjustments(customer.ID, june.AddDays(30), june.AddDays(60)));
             Assert.Empty(adjustments.ReadAccountAdjustments(customer.ID + 1, june, june.AddDays(29)));
+            // A time of day on either date is ignored.
+            Assert.Single(adjustments.ReadAccountAdjustments(customer.ID, june.AddDays(29).AddHours(20), june.AddDays(29).AddHours(20)));
+            Assert.Empty(adjustments.ReadAccountAdjustments(customer.ID, june, june.AddDays(28).AddHours(20)));
 
             adjustment.Amount = 8m;
             Assert.True(adjustments.SaveAccountAdjustment(adjustment));
@@ -288,6 +291,7 @@ namespace TORSATRA.Tests
             CustomerAccountDetail invoiceLine = details[0];
             Assert.Equal(new[] { 110m, 60m, 50m, 110m }, new[] { invoiceLine.InvoiceAmount, invoiceLine.InvoiceAmountPaid, invoiceLine.InvoiceBalance, invoiceLine.Charge });
             Assert.Equal(2, account.ReadCustomerAccountDetails(customer.ID, today.AddDays(-9), today).Count);
+            Assert.Single(account.ReadCustomerAccountDetails(customer.ID, today.AddDays(-9), today.AddDays(-1).AddHours(12)));
 
             CustomerAccountBalance balance = account.ReadCustomerAccountBalance(customer.ID);
             Assert.Equal(new[] { 110m, 60m, 5m, 55m }, new[] { balance.TotalInvoiceAmount, balance.TotalCustomerPaymentAmount, balance.TotalAdjustmentAmount, balance.TotalBalance });
