@@ -201,19 +201,19 @@ namespace TORSATRA.Framework
 
             ICryptoTransform encryptor = rij.CreateEncryptor(rij.Key, rij.IV);
 
-            MemoryStream toEncrypt;
-            toEncrypt = new MemoryStream();
+            MemoryStream msEncrypt;
+            msEncrypt = new MemoryStream();
 
-            CryptoStream encrypted;
-            encrypted = new CryptoStream(toEncrypt, encryptor, CryptoStreamMode.Write);
+            CryptoStream csEncrypt;
+            csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write);
 
             byte[] data = unicodeEncoding.GetBytes(stringToEncrypt);
-            encrypted.Write(unicodeEncoding.GetBytes(stringToEncrypt), 0, data.Length);
+            csEncrypt.Write(data, 0, data.Length);
             // Writes the final padded block. Without it, the last block would be missing from the
             // output.
-            encrypted.FlushFinalBlock();
+            csEncrypt.FlushFinalBlock();
 
-            return Convert.ToBase64String(toEncrypt.ToArray());
+            return Convert.ToBase64String(msEncrypt.ToArray());
         }
 
         /// <summary>

@@ -270,14 +270,11 @@ namespace TORSATRA.SqlDriver
             errorMessage = string.Empty;
             tableCount = 0;
 
-            bool result = false;
-            bool isValidationRequired = false;
+            bool tableFound = false;
 
-            // An empty expected table name skips schema validation, so the validation flag is
-            // discarded. Only reachability and the table count matter here.
-            result = Sql.ConnectionManager.TestConnection(connectionString, string.Empty, out tableCount, out isValidationRequired, out errorMessage);
-
-            return result;
+            // An empty expected table name skips schema validation, so tableFound is discarded.
+            // Only reachability and the table count matter here.
+            return Sql.ConnectionManager.TestConnection(connectionString, string.Empty, out tableCount, out tableFound, out errorMessage);
         }
 
 

@@ -243,7 +243,7 @@ namespace System.Data.SqlClient
             }
         }
 
-        private const string CountersTable = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
+        private const string CountersTableExistsQuery = "SELECT name FROM sqlite_master WHERE name = 'sqlite_sequence'";
 
         /// <summary>
         /// The AUTOINCREMENT counters that stand for IDENTITY roll back with the transaction, but
@@ -255,7 +255,7 @@ namespace System.Data.SqlClient
             Dictionary<string, long> counters = new Dictionary<string, long>();
             using (SqliteCommand command = Connection.CreateCommand())
             {
-                command.CommandText = CountersTable;
+                command.CommandText = CountersTableExistsQuery;
                 if (command.ExecuteScalar() == null)
                     return counters;
                 command.CommandText = "SELECT name, seq FROM sqlite_sequence";
@@ -270,7 +270,7 @@ namespace System.Data.SqlClient
         {
             using (SqliteCommand command = Connection.CreateCommand())
             {
-                command.CommandText = CountersTable;
+                command.CommandText = CountersTableExistsQuery;
                 if (command.ExecuteScalar() == null)
                     return;
                 command.CommandText =

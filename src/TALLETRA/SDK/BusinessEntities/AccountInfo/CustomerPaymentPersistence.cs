@@ -108,7 +108,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo {
         private static Boolean Delete(ConnectionWrapper connection, CustomerPayment entity)
         {
             bool saved = true;
-            int scopeIdentity = 0;
+            int rowsAffected = 0;
 
             if (entity.ID != 0)
             {
@@ -116,7 +116,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo {
                 CommandWrapper command = Sql.CreateCommand(sqlQuery, connection);
                 command.AddParameter("@id", System.Data.SqlDbType.Int).Value = entity.ID;
 
-                saved &= Sql.Execute(command, out scopeIdentity);
+                saved &= Sql.Execute(command, out rowsAffected);
 
                 // The delete is written to DatabaseUpdateLog only after the row delete succeeds,
                 // and both run in the caller's transaction.
@@ -126,7 +126,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo {
                     command = Sql.CreateCommand(sqlQuery, connection);
                     command.AddParameter("@id", System.Data.SqlDbType.Int).Value = entity.ID;
 
-                    saved &= Sql.Execute(command, out scopeIdentity);
+                    saved &= Sql.Execute(command, out rowsAffected);
                 }
             }
 

@@ -141,13 +141,13 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
         {
 			bool success = true;
 
-            int delta = 0;
+            int rowsAffected = 0;
             if (entity.ID != 0)
             {
 				string deleteCommand = "DELETE FROM [AppointmentAttendee] WHERE ID = @id";
                 CommandWrapper command = Sql.CreateCommand(deleteCommand, connection);
                 command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
-                success &= Sql.Execute(command, out delta);
+                success &= Sql.Execute(command, out rowsAffected);
 
                 // The DatabaseUpdateLog row is written only after the delete succeeds, so the log
                 // records only deletions that took place.
@@ -156,7 +156,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
                     string insertCommand = "INSERT INTO DatabaseUpdateLog(TableName, PrimaryKey, IsDeleteAction) VALUES ('AppointmentAttendee', @id, 1)";
                     command = Sql.CreateCommand(insertCommand, connection);
                     command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
-                    success &= Sql.Execute(command, out delta);
+                    success &= Sql.Execute(command, out rowsAffected);
                 }
             }
 
@@ -195,7 +195,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
         {
 			bool success = true;
 
-            int delta = 0;
+            int rowsAffected = 0;
             string commandString = "UPDATE [AppointmentAttendee]" +
                                     "\tSET\tAppointmentID = @appointmentID," +
                                     " OrdinalValue = @ordinalValue," +
@@ -208,7 +208,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             AddParameters(command, entity);
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 
-            success &= Sql.Execute(command, out delta);
+            success &= Sql.Execute(command, out rowsAffected);
             // The dirty flag is cleared only when the update succeeded.
             if (success)
             {

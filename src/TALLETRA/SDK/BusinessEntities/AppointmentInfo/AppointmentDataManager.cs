@@ -492,26 +492,26 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
                 Dictionary<int, List<AppointmentItem>> appointmentItemToAppointmentDictionary = new Dictionary<int, List<AppointmentItem>>();
                 List<AppointmentItem> finalList;
 
-                foreach (AppointmentItem owner in appointmentItems)
+                foreach (AppointmentItem appointmentItem in appointmentItems)
                 {
                     if (readDetails)
                     {
-                        owner.Item = ItemPersistence.Read(sqlConnection, owner.Item.ID);
+                        appointmentItem.Item = ItemPersistence.Read(sqlConnection, appointmentItem.Item.ID);
                     }
 
                     finalList = null;
 
-                    if (appointmentItemToAppointmentDictionary.ContainsKey(owner.AppointmentID))
+                    if (appointmentItemToAppointmentDictionary.ContainsKey(appointmentItem.AppointmentID))
                     {
-                        finalList = appointmentItemToAppointmentDictionary[owner.AppointmentID];
+                        finalList = appointmentItemToAppointmentDictionary[appointmentItem.AppointmentID];
                     }
                     else
                     {
                         finalList = new List<AppointmentItem>();
-                        appointmentItemToAppointmentDictionary.Add(owner.AppointmentID, finalList);
+                        appointmentItemToAppointmentDictionary.Add(appointmentItem.AppointmentID, finalList);
                     }
 
-                    finalList.Add(owner);
+                    finalList.Add(appointmentItem);
                 }
 
                 foreach (Appointment appointment in appointments)

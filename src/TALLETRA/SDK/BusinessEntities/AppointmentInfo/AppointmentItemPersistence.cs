@@ -95,21 +95,21 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             {
                 // Builds a comma-separated ID list, e.g. parents with IDs 4, 9 and 12 give "4, 9,
                 // 12".
-                string parentIndexes = string.Empty;
+                string parentIDs = string.Empty;
 
                 foreach (Appointment parent in parents)
                 {
-                    if (parentIndexes.Length > 0) parentIndexes += ", ";
+                    if (parentIDs.Length > 0) parentIDs += ", ";
 
                     // The IDs are formatted as integers, not passed as parameters, because the
                     // list length varies with the number of parents.
-                    parentIndexes += Formatter.FormatInteger(parent.ID);
+                    parentIDs += Formatter.FormatInteger(parent.ID);
                 }
 
                 string sql
                     = string.Format("SELECT * FROM [AppointmentItem] " +
                                         "WHERE AppointmentID IN ({0})",
-                                        parentIndexes);
+                                        parentIDs);
 
                 CommandWrapper command = Sql.CreateCommand(sql, connection);
 

@@ -99,13 +99,13 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
         {
             bool success = true;
 
-            int delta = 0;
+            int rowsAffected = 0;
             if (entity.ID != 0)
             {
                 string deleteCommand = "DELETE FROM [AppointmentOwner] WHERE ID = @id";
                 CommandWrapper command = Sql.CreateCommand(deleteCommand, connection);
                 command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
-                success &= Sql.Execute(command, out delta);
+                success &= Sql.Execute(command, out rowsAffected);
 
                 // The DatabaseUpdateLog row is written only after the delete succeeds.
                 if (success)
@@ -113,7 +113,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
                     string insertCommand = "INSERT INTO DatabaseUpdateLog(TableName, PrimaryKey, IsDeleteAction) VALUES ('AppointmentOwner', @id, 1)";
                     command = Sql.CreateCommand(insertCommand, connection);
                     command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
-                    success &= Sql.Execute(command, out delta);
+                    success &= Sql.Execute(command, out rowsAffected);
                 }
             }
 
@@ -151,7 +151,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
         {
             bool success = true;
 
-            int delta = 0;
+            int rowsAffected = 0;
             string commandString = "UPDATE [AppointmentOwner]" +
                                     "\tSET\tAppointmentID = @appointmentID," +
                                     " OrdinalValue = @ordinalValue," +
@@ -166,7 +166,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             AddParameters(command, entity);
             command.AddParameter("@id", SqlDbType.Int).Value = entity.ID;
 
-            success &= Sql.Execute(command, out delta);
+            success &= Sql.Execute(command, out rowsAffected);
             if (success)
                 entity.IsDirty = false;
 

@@ -157,10 +157,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 				+ "DateCreated) VALUES\t( @appointmentID, @providerID, @reminderMinutes, getdate(), getdate()) SELECT\t@@IDENTITY";
 			CommandWrapper commandInsert = Sql.CreateCommand(queryInsert, connection);
 			AddParameters(commandInsert, entity);
-			int result = 0;
-			success &= Sql.ExecuteInsert(commandInsert, out result);
+			int newID = 0;
+			success &= Sql.ExecuteInsert(commandInsert, out newID);
 			// The ID and the cleared dirty flag are applied even if the insert fails.
-			entity.ID = result;
+			entity.ID = newID;
 			entity.IsDirty = false;
 			return success;
 		}

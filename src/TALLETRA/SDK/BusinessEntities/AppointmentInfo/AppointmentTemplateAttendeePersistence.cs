@@ -61,18 +61,18 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
             // An empty parent list returns early, because "IN ()" is invalid SQL.
             if (parents.Count > 0)
             {
-                string param = string.Empty;
+                string idList = string.Empty;
                 foreach (AppointmentTemplate parent in parents)
                 {
-                    if (param.Length > 0)
+                    if (idList.Length > 0)
                     {
-                        param += ", ";
+                        idList += ", ";
                     }
                     // The IDs are joined into the SQL text rather than bound as parameters. Only
                     // integers from the parents are formatted, for example "3, 7, 12".
-                    param += Formatter.FormatInteger(parent.ID);
+                    idList += Formatter.FormatInteger(parent.ID);
                 }
-                string commandText = string.Format( @"SELECT * FROM [AppointmentTemplateAttendee] WHERE AppointmentTemplateID IN ({0})", param);
+                string commandText = string.Format( @"SELECT * FROM [AppointmentTemplateAttendee] WHERE AppointmentTemplateID IN ({0})", idList);
                 CommandWrapper command = Sql.CreateCommand(commandText, connection);
                 DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
                 foreach (DataRow row in table.Rows)

@@ -171,7 +171,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		private static bool Delete(ConnectionWrapper connection, Contact entity)
 		{
 			bool deleted = true;
-			int errorCode = 0;
+			int rowsAffected = 0;
 
 			//first do the actual delete
 			if (entity.ID != 0)
@@ -180,7 +180,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 				string sql = "DELETE FROM [Contact] WHERE ID = @id";
 				CommandWrapper command = Sql.CreateCommand(sql, connection);
 				command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-				deleted &= Sql.Execute(command, out errorCode);
+				deleted &= Sql.Execute(command, out rowsAffected);
 
 				if (deleted)
 				{
@@ -189,7 +189,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 						"VALUES ('Contact', @id, 1)";
 					command = Sql.CreateCommand(sql, connection);
 					command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-					deleted &= Sql.Execute(command, out errorCode);
+					deleted &= Sql.Execute(command, out rowsAffected);
 				}
 			}
 
@@ -233,7 +233,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		private static bool Update(ConnectionWrapper connection, Contact entity)
 		{
 			bool updated = true;
-			int errorCode = 0;
+			int rowsAffected = 0;
 
 			string sql =
 				@"UPDATE [Contact]
@@ -244,7 +244,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 			CommandWrapper command = Sql.CreateCommand(sql, connection);
 			AddParameters(command, entity);
 			command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-			updated &= Sql.Execute(command, out errorCode);
+			updated &= Sql.Execute(command, out rowsAffected);
 			if (updated)
 				entity.IsDirty = false;
 			return updated;

@@ -23,15 +23,15 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		/// </summary>
 		public DefinitionCategory ReadDefinitionCategory(int definitionCategoryID)
 		{
-			DefinitionCategory obj = null;
+			DefinitionCategory definitionCategory = null;
 			using (var dbconn = Sql.GetConnection())
 			{
-				obj = DefinitionCategoryPersistence.Read(dbconn, definitionCategoryID);
-				List<DefinitionCategory> irs = new List<DefinitionCategory>();
-				irs.Add(obj);
-				this.PopulateDefinitions(irs);
+				definitionCategory = DefinitionCategoryPersistence.Read(dbconn, definitionCategoryID);
+				List<DefinitionCategory> definitionCategories = new List<DefinitionCategory>();
+				definitionCategories.Add(definitionCategory);
+				this.PopulateDefinitions(definitionCategories);
 			}
-			return obj;
+			return definitionCategory;
 		}
 
 		public List<DefinitionCategory> ReadDefinitionCategories()

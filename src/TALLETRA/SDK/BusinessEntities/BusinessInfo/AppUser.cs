@@ -170,12 +170,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		{
 			get
 			{
-				bool isChild = false;
+				bool childIsDirty = false;
 
-				isChild |= provider == null ? false : provider.IsDirty;
-				isChild |= contactInfo == null ? false : contactInfo.IsDirty;
+				childIsDirty |= provider == null ? false : provider.IsDirty;
+				childIsDirty |= contactInfo == null ? false : contactInfo.IsDirty;
 				
-				return base.IsDirty || isChild;
+				return base.IsDirty || childIsDirty;
 			}
 		}
 	}

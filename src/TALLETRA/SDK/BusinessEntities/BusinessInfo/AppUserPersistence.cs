@@ -18,9 +18,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			if (id != 0)
 			{
-				string storedProc = "SELECT * FROM [AppUser] WHERE ID = @id";
+				string sql = "SELECT * FROM [AppUser] WHERE ID = @id";
 
-				CommandWrapper command = Sql.CreateCommand(storedProc, connection);
+				CommandWrapper command = Sql.CreateCommand(sql, connection);
 
 				command.AddParameter("@id", SqlDbType.Int).Value = id;
 

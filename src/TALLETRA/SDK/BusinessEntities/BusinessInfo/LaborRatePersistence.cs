@@ -151,7 +151,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		private static bool Delete(ConnectionWrapper connection, LaborRate entity)
 		{
 			bool deleted = true;
-			int errorCode = 0;
+			int rowsAffected = 0;
 
 			//first do the actual delete
 			if (entity.ID != 0)
@@ -160,7 +160,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 				string sql = "DELETE FROM [LaborRate] WHERE ID = @id";
 				CommandWrapper command = Sql.CreateCommand(sql, connection);
 				command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-				deleted &= Sql.Execute(command, out errorCode);
+				deleted &= Sql.Execute(command, out rowsAffected);
 
 				if (deleted)
 				{
@@ -169,7 +169,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 						"VALUES ('LaborRate', @id, 1)";
 					command = Sql.CreateCommand(sql, connection);
 					command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-					deleted &= Sql.Execute(command, out errorCode);
+					deleted &= Sql.Execute(command, out rowsAffected);
 				}
 			}
 
@@ -217,7 +217,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		private static bool Update(ConnectionWrapper connection, LaborRate entity)
 		{
 			bool updated = true;
-			int errorCode = 0;
+			int rowsAffected = 0;
 
 			string sql =
 				@"UPDATE [LaborRate]
@@ -228,7 +228,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 			CommandWrapper command = Sql.CreateCommand(sql, connection);
 			AddParameters(command, entity);
 			command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-			updated &= Sql.Execute(command, out errorCode);
+			updated &= Sql.Execute(command, out rowsAffected);
 			// The dirty flag is cleared only when the update succeeds, so a failed change is
 			// retried by the next Save.
 			entity.IsDirty = !updated;

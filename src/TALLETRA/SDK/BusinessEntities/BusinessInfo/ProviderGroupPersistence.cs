@@ -153,7 +153,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		private static bool Delete(ConnectionWrapper connection, ProviderGroup entity)
 		{
 			bool deleted = true;
-			int errorCode = 0;
+			int rowsAffected = 0;
 
 			//first do the actual delete
 			if (entity.ID != 0)
@@ -162,7 +162,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 				string sql = "DELETE FROM [ProviderGroup] WHERE ID = @id";
 				CommandWrapper command = Sql.CreateCommand(sql, connection);
 				command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-				deleted &= Sql.Execute(command, out errorCode);
+				deleted &= Sql.Execute(command, out rowsAffected);
 
 				if (deleted)
 				{
@@ -171,7 +171,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 						"VALUES ('ProviderGroup', @id, 1)";
 					command = Sql.CreateCommand(sql, connection);
 					command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-					deleted &= Sql.Execute(command, out errorCode);
+					deleted &= Sql.Execute(command, out rowsAffected);
 				}
 			}
 
@@ -219,7 +219,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		private static bool Update(ConnectionWrapper connection, ProviderGroup entity)
 		{
 			bool updated = true;
-			int errorCode = 0;
+			int rowsAffected = 0;
 
 			string sql =
 				@"UPDATE [ProviderGroup]
@@ -230,7 +230,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 			CommandWrapper command = Sql.CreateCommand(sql, connection);
 			AddParameters(command, entity);
 			command.AddParameter(PARM_ID, SqlDbType.Int).Value = entity.ID;
-			updated &= Sql.Execute(command, out errorCode);
+			updated &= Sql.Execute(command, out rowsAffected);
 			if (updated)
 				entity.IsDirty = false;
 			return updated;

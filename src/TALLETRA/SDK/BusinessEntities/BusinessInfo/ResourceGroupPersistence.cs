@@ -44,20 +44,20 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 		internal static List<ResourceGroup> ReadAll(ConnectionWrapper connection)
 		{			
-			List<ResourceGroup> entitysList = new List<ResourceGroup>();
+			List<ResourceGroup> entities = new List<ResourceGroup>();
 
 			string selectStatement = "SELECT * FROM [ResourceGroup]";			
 			CommandWrapper command = Sql.CreateCommand(selectStatement, connection);
 	
-			DataTable entityList = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
-			foreach (DataRow row in entityList.Rows)
+			DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
+			foreach (DataRow row in table.Rows)
 			{
 				ResourceGroup entity = new ResourceGroup();
 				Populate(entity, connection, row);
-				entitysList.Add(entity);
+				entities.Add(entity);
 			}
 				
-			return entitysList;
+			return entities;
 		}
 		
 

@@ -54,16 +54,16 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
         /// <returns>Dictionary mapping of Task objects.</returns>
         public Dictionary<Int32, Task> ReadTaskDictionary()
         {
-            Dictionary<Int32, Task> taskList = new Dictionary<int, Task>();
+            Dictionary<Int32, Task> taskDictionary = new Dictionary<int, Task>();
 
             foreach (Task t in ReadTasks())
             {
                 // Dictionary.Add throws on a repeated key, so two tasks with the same ID make this
                 // method fail instead of one overwriting the other.
-                taskList.Add(t.ID, t);
+                taskDictionary.Add(t.ID, t);
             }
 
-            return taskList;
+            return taskDictionary;
         }
 
         /// <summary>

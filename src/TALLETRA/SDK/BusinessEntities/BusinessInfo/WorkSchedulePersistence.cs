@@ -44,20 +44,20 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 		internal static List<WorkSchedule> ReadAll(ConnectionWrapper connection)
 		{			
-			List<WorkSchedule> entitysList = new List<WorkSchedule>();
+			List<WorkSchedule> entities = new List<WorkSchedule>();
 
 			string selectStatement = "SELECT * FROM [WorkSchedule]";			
 			CommandWrapper command = Sql.CreateCommand(selectStatement, connection);
 	
-			DataTable entityList = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
-			foreach (DataRow row in entityList.Rows)
+			DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
+			foreach (DataRow row in table.Rows)
 			{
 				WorkSchedule entity = new WorkSchedule();
 				Populate(entity, connection, row);
-				entitysList.Add(entity);
+				entities.Add(entity);
 			}
 				
-			return entitysList;
+			return entities;
 		}
 		
 		/// <summary>
@@ -66,7 +66,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		/// </summary>
 		internal static List<WorkSchedule> ReadAll(ConnectionWrapper connection, List<BusinessInformation> parents)
 		{			
-			List<WorkSchedule> entitysList = new List<WorkSchedule>();
+			List<WorkSchedule> entities = new List<WorkSchedule>();
 			
 			if(parents.Count > 0)
 			{
@@ -84,22 +84,22 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 				string selectStatement = string.Format("SELECT * FROM [WorkSchedule] WHERE BusinessInformationID IN ({0})", businessInformationIDList);			
 				CommandWrapper command = Sql.CreateCommand(selectStatement, connection);		
-				DataTable entityList = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
-				foreach (DataRow row in entityList.Rows)
+				DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
+				foreach (DataRow row in table.Rows)
 				{
 					WorkSchedule entity = new WorkSchedule();
 					Populate(entity, connection, row);
-					entitysList.Add(entity);
+					entities.Add(entity);
 				}				
 				
 			}
 	
-			return entitysList;
+			return entities;
 		}
 		
 		internal static List<WorkSchedule> ReadAll(ConnectionWrapper connection, List<Provider> parents)
 		{			
-			List<WorkSchedule> entitysList = new List<WorkSchedule>();
+			List<WorkSchedule> entities = new List<WorkSchedule>();
 			
 			if(parents.Count > 0)
 			{
@@ -115,22 +115,22 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 				string selectStatement = string.Format("SELECT * FROM [WorkSchedule] WHERE ProviderID IN ({0})", providerIDList);			
 				CommandWrapper command = Sql.CreateCommand(selectStatement, connection);		
-				DataTable entityList = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
-				foreach (DataRow row in entityList.Rows)
+				DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
+				foreach (DataRow row in table.Rows)
 				{
 					WorkSchedule entity = new WorkSchedule();
 					Populate(entity, connection, row);
-					entitysList.Add(entity);
+					entities.Add(entity);
 				}				
 				
 			}
 	
-			return entitysList;
+			return entities;
 		}
 		
 		internal static List<WorkSchedule> ReadAll(ConnectionWrapper connection, List<Resource> parents)
 		{			
-			List<WorkSchedule> entitysList = new List<WorkSchedule>();
+			List<WorkSchedule> entities = new List<WorkSchedule>();
 			
 			if(parents.Count > 0)
 			{
@@ -146,17 +146,17 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 				string selectStatement = string.Format("SELECT * FROM [WorkSchedule] WHERE ResourceID IN ({0})", resourceIDList);			
 				CommandWrapper command = Sql.CreateCommand(selectStatement, connection);		
-				DataTable entityList = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
-				foreach (DataRow row in entityList.Rows)
+				DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
+				foreach (DataRow row in table.Rows)
 				{
 					WorkSchedule entity = new WorkSchedule();
 					Populate(entity, connection, row);
-					entitysList.Add(entity);
+					entities.Add(entity);
 				}				
 				
 			}
 	
-			return entitysList;
+			return entities;
 		}
 		
 

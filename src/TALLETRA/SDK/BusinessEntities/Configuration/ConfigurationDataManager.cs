@@ -44,7 +44,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Configuration
 
 			ArgumentValidation.CheckNull(configuration, "configuration");
 
-			using (TransactionWrapper transation = Sql.GetTransaction())
+			using (TransactionWrapper transaction = Sql.GetTransaction())
 			{
 				// The connection is opened inside the transaction scope so that the save enlists
 				// in it.
@@ -56,7 +56,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Configuration
 				// Leaving the scope without Complete rolls the save back, so a false result
 				// commits nothing.
 				if (success)
-					transation.Complete();
+					transaction.Complete();
 			}
 
 			return success;

@@ -191,12 +191,12 @@ internal static class InvoiceEntryPersistence
 		CommandWrapper command = Sql.CreateCommand(sql, connection);
 		AddParameters(command, entity);
 
-		int rowCount = 0;
-		result &= Sql.ExecuteInsert(command, out rowCount);
+		int newID = 0;
+		result &= Sql.ExecuteInsert(command, out newID);
 		
 		// ExecuteInsert reports the value selected by SELECT @@IDENTITY through its out parameter,
 		// and that value becomes the new ID.
-		entity.ID = rowCount;
+		entity.ID = newID;
 		entity.IsDirty = false;
 
 		return result;

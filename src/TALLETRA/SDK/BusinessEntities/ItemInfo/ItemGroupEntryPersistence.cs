@@ -64,19 +64,19 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			List<ItemGroupEntry> entities = new List<ItemGroupEntry>();
 			if (parents.Count > 0)
 			{
-				string whereClause = string.Empty;
+				string idList = string.Empty;
 				foreach (ItemGroup parent in parents)
 				{
-					if (whereClause.Length > 0) whereClause += ", ";
+					if (idList.Length > 0) idList += ", ";
 					// IDs are formatted into the IN list rather than passed as parameters; for
 					// groups 3 and 7 the clause becomes "IN (3, 7)".
-					whereClause += Formatter.FormatInteger(parent.ID);
+					idList += Formatter.FormatInteger(parent.ID);
 				}
 
 				string sqlCommand =
 @"SELECT * FROM [ItemGroupEntry] WHERE ItemGroupID IN ({0})";
 
-				sqlCommand = string.Format(sqlCommand, whereClause);
+				sqlCommand = string.Format(sqlCommand, idList);
 				CommandWrapper command = Sql.CreateCommand(sqlCommand, connection);
 				DataTable table = Sql.GetSingleTable(Sql.ExecuteDataSet(command));
 

@@ -150,13 +150,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			
 			AddParameters(command, entity);
 			
-			int rowsAffected = 0;
+			int newID = 0;
 			
-			success &= Sql.ExecuteInsert(command, out rowsAffected);
+			success &= Sql.ExecuteInsert(command, out newID);
 			
-			// The reported value is the new identity, not a row count; a non-zero ID makes the
-			// next Save call Update instead of Create.
-			entity.ID								= rowsAffected;
+			// A non-zero ID makes the next Save call Update instead of Create.
+			entity.ID								= newID;
 	
 			// IsDirty is cleared even when the insert failed.
 			entity.IsDirty  = false;

@@ -205,13 +205,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 			
 			AddParameters(command, entity);
 			
-			int rowsAffected = 0;
+			int newID = 0;
 			
-			success &= Sql.ExecuteInsert(command, out rowsAffected);
+			success &= Sql.ExecuteInsert(command, out newID);
 			
-			// The out value is the new identity, not a row count; it switches later saves from
-			// Create to Update.
-			entity.ID								= rowsAffected;
+			// The new ID switches later saves from Create to Update.
+			entity.ID								= newID;
 	
 			// IsDirty is cleared even if the insert failed.
 			entity.IsDirty  = false;

@@ -142,11 +142,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 				+ "DateCreated) VALUES\t( @description, @cPUIdHash, @autoSynchMinutes, @externalSourceType_DefID, @externalOptions, @lastSynchronized, @remoteName, @remoteCreationDate, getdate(), getdate()) SELECT\t@@IDENTITY";
 			CommandWrapper commandInsert = Sql.CreateCommand(queryInsert, connection);
 			AddParameters(commandInsert, entity);
-			int result = 0;
-			success &= Sql.ExecuteInsert(commandInsert, out result);
+			int newID = 0;
+			success &= Sql.ExecuteInsert(commandInsert, out newID);
 			// The ID is set from the insert result regardless of success, and IsDirty is cleared
 			// either way.
-			entity.ID = result;
+			entity.ID = newID;
 			entity.IsDirty = false;
 			return success;
 		}

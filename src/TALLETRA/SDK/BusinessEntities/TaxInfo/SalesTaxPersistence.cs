@@ -130,11 +130,11 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo
 				+ "DateCreated) VALUES\t( @code, @description, @isActive, getdate(), getdate()) SELECT\t@@IDENTITY";
 			CommandWrapper commandInsert = Sql.CreateCommand(queryInsert, connection);
 			AddParameters(commandInsert, entity);
-			int result = 0;
-			success &= Sql.ExecuteInsert(commandInsert, out result);
+			int newID = 0;
+			success &= Sql.ExecuteInsert(commandInsert, out newID);
 			// The new ID is assigned even when the insert fails, in which case it is whatever
-			// ExecuteInsert left in result.
-			entity.ID = result;
+			// ExecuteInsert left in newID.
+			entity.ID = newID;
 			entity.IsDirty = false;
 			return success;
 		}

@@ -19,12 +19,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
 		/// before returning.
 		/// </summary>
 		public PaymentTerm ReadPaymentTerm( int paymentTermID ) {
-			PaymentTerm item = null;
+			PaymentTerm paymentTerm = null;
 
 			using( ConnectionWrapper connection = Sql.GetConnection() ) {
-				item = PaymentTermPersistence.Read( connection, paymentTermID );
+				paymentTerm = PaymentTermPersistence.Read( connection, paymentTermID );
 			}
-			return item;
+			return paymentTerm;
 		}
 
 		public List<PaymentTerm> ReadPaymentTerms() {
@@ -40,10 +40,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
 		/// Keys by ID; two terms with the same ID make Dictionary.Add throw.
 		/// </summary>
 		public Dictionary<int, PaymentTerm> ReadPaymentTermDictionary() {
-			Dictionary<int, PaymentTerm> itemDictionary = new Dictionary<int, PaymentTerm>();
+			Dictionary<int, PaymentTerm> paymentTermDictionary = new Dictionary<int, PaymentTerm>();
 			foreach( PaymentTerm o in ReadPaymentTerms() )
-				itemDictionary.Add( o.ID, o );
-			return itemDictionary;
+				paymentTermDictionary.Add( o.ID, o );
+			return paymentTermDictionary;
 		}
 
 		/// <summary>

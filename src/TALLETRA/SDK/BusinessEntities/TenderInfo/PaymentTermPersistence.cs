@@ -161,14 +161,13 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo
 			
 			AddParameters(command, entity);
 			
-			int rowsAffected = 0;
+			int newID = 0;
 			
-			success &= Sql.ExecuteInsert(command, out rowsAffected);
+			success &= Sql.ExecuteInsert(command, out newID);
 			
-			// The out value from ExecuteInsert is the new identity, not a row count; after a
-			// successful insert, this ID is what makes the next Save call Update instead of
+			// After a successful insert, this ID is what makes the next Save call Update instead of
 			// Create.
-			entity.ID								= rowsAffected;
+			entity.ID								= newID;
 	
 			// IsDirty is cleared whether or not the insert succeeded.
 			entity.IsDirty  = false;

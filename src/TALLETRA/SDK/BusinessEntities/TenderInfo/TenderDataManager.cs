@@ -19,12 +19,12 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
 		/// before returning.
 		/// </summary>
 		public Tender ReadTender( int tenderID ) {
-			Tender item = null;
+			Tender tender = null;
 
 			using( ConnectionWrapper connection = Sql.GetConnection() ) {
-				item = TenderPersistence.Read( connection, tenderID );
+				tender = TenderPersistence.Read( connection, tenderID );
 			}
-			return item;
+			return tender;
 		}
 
 		public List<Tender> ReadTenders() {
@@ -40,10 +40,10 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
 		/// Keys by ID; two tenders with the same ID make Dictionary.Add throw.
 		/// </summary>
 		public Dictionary<int, Tender> ReadTenderDictionary() {
-			Dictionary<int, Tender> itemDictionary = new Dictionary<int, Tender>();
+			Dictionary<int, Tender> tenderDictionary = new Dictionary<int, Tender>();
 			foreach( Tender o in ReadTenders() )
-				itemDictionary.Add( o.ID, o );
-			return itemDictionary;
+				tenderDictionary.Add( o.ID, o );
+			return tenderDictionary;
 		}
 
 		/// <summary>
