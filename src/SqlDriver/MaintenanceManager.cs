@@ -42,8 +42,7 @@ namespace TORSATRA.SqlDriver
             
             try
             {
-                MaintenanceManager maintenanceManager = new MaintenanceManager();
-                return maintenanceManager;
+                return new MaintenanceManager();
             }
             catch (Exception ex)
             {

@@ -123,9 +123,7 @@ namespace TORSATRA.Framework.Localization
 			// literal; with args, stray braces make it throw.
 			if (args.Length > 0)
 			{
-				string result = String.Format(text, args);
-
-				return result;
+				return String.Format(text, args);
 			}// if (args.Length > 0)
 
 			return text;

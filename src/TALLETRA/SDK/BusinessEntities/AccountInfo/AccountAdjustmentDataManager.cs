@@ -69,9 +69,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
         {
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
-                List<AccountAdjustment> accountAdjustments = AccountAdjustmentPersistence.ReadAll(connection);
-
-                return accountAdjustments;
+                return AccountAdjustmentPersistence.ReadAll(connection);
             }
         }
 

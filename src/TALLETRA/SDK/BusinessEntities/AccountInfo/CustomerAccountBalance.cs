@@ -139,8 +139,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
         {
             get
             {
-                bool isDirty = base.IsDirty;
-                return isDirty;
+                return base.IsDirty;
             }
         }
     }

@@ -41,7 +41,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 
 		public CustomerAccountBalanceAged()
 		{
-			this.id = (int)0;
+			this.id = 0;
 			this.balanceOver90 = (decimal)0;
 			this.balance61To90 = (decimal)0;
 			this.balance31To60 = (decimal)0;
@@ -172,8 +172,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 		{
 			get
 			{
-				bool b = base.IsDirty;
-				return b;
+				return base.IsDirty;
 			}
 		}
 

@@ -262,9 +262,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
         {
             get
             {
-                bool isDirty = base.IsDirty;
-
-                return isDirty;
+                return base.IsDirty;
             }
         }
 

@@ -33,8 +33,8 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AccountInfo
 
 		public CustomerPaymentEntry()
 		{
-			this.id = (int)0;
-			this.customerPaymentID = (int)0;
+			this.id = 0;
+			this.customerPaymentID = 0;
 			// A new Invoice with ID zero, so AddParameters always finds an Invoice to read.
 			this.invoice = new Invoice();
 			this.amount = (decimal)0;

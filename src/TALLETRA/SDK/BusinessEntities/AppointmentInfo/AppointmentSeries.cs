@@ -178,9 +178,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
         {
             get
             {
-                bool isDirty = base.IsDirty;
-
-                return isDirty;
+                return base.IsDirty;
             }
         }
     }

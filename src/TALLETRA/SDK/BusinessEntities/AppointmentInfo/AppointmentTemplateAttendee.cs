@@ -31,9 +31,9 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.AppointmentInfo
 		public AppointmentTemplateAttendee()
 		{
 			// Zero ID marks a record that has not been saved yet.
-			this.id = (int)0;
-			this.appointmentTemplateID = (int)0;
-			this.ordinalValue = (int)0;
+			this.id = 0;
+			this.appointmentTemplateID = 0;
+			this.ordinalValue = 0;
 			this.customer = new Customer();
 			this.contact = new Contact();
 			this.dateCreated = System.DateTime.Today;

@@ -39,9 +39,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<Contact> items = ContactPersistence.ReadAll(connection);
-
-				return items;
+				return ContactPersistence.ReadAll(connection);
 			}
 		}
 

@@ -34,9 +34,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<ContactInfo> items = ContactInfoPersistence.ReadAll(connection);
-
-				return items;
+				return ContactInfoPersistence.ReadAll(connection);
 			}
 		}
 

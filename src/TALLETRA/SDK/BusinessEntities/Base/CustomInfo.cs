@@ -507,8 +507,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base {
 		/// </summary>
 		public override bool IsDirty {
 			get {
-				bool isDirty = base.IsDirty;
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 	}

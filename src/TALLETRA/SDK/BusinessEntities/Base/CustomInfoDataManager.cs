@@ -34,9 +34,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<CustomInfo> items = CustomInfoPersistence.ReadAll(connection);
-
-				return items;
+				return CustomInfoPersistence.ReadAll(connection);
 			}
 		}
 

@@ -592,9 +592,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 
         public static string AppointmentStatusToShortDescription(AppointmentStatus appointmentStatus)
         {
-            AppointmentStatus pAppointmentStatus = appointmentStatus;
-
-            switch (pAppointmentStatus)
+            switch (appointmentStatus)
             {
                 case AppointmentStatus.Complete:
                     return "CO";
@@ -742,9 +740,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 
         public static string TaskStatusToShortDescription(TaskStatus taskStatus)
         {
-            TaskStatus pTaskStatus = taskStatus;
-
-            switch (pTaskStatus)
+            switch (taskStatus)
             {
                 case TaskStatus.Open:
                     return "OP";
@@ -782,9 +778,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 
         public static string TaskTypeToShortDescription(TaskType taskType)
         {
-            TaskType pTaskType = taskType;
-
-            switch (pTaskType)
+            switch (taskType)
             {
                 case TaskType.UserDefined:
                     return "UD";

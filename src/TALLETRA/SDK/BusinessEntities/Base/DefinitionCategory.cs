@@ -438,8 +438,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Base
 		{
 			get
 			{
-				bool retVal = base.IsDirty;
-				return retVal;
+				return base.IsDirty;
 			}
 		}
 	}

@@ -138,8 +138,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
         {
             get
             {
-                bool isDirty = base.IsDirty;
-                return isDirty;
+                return base.IsDirty;
             }
         }
     }

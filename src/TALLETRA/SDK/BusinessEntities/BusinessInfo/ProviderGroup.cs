@@ -221,8 +221,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 			{
 				// Only the group's own fields count here; changes to ProviderGroupEntries are not
 				// reflected.
-				bool dirty = base.IsDirty;
-				return dirty;
+				return base.IsDirty;
 			}
 		}
 		#endregion

@@ -147,8 +147,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		{
 			get
 			{
-				bool isDirty = base.IsDirty;
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 		#endregion

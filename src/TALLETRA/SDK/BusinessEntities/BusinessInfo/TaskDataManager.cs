@@ -42,9 +42,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
         {
             using (ConnectionWrapper conn = Sql.GetConnection())
             {
-                List<Task> retrievedTasks = TaskPersistence.ReadAll(conn);
-
-                return retrievedTasks;
+                return TaskPersistence.ReadAll(conn);
             }
         }
 

@@ -74,8 +74,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<TimeCard> result = TimeCardPersistence.ReadAll(connection);
-                return result;
+				return TimeCardPersistence.ReadAll(connection);
 			}
 		}
 

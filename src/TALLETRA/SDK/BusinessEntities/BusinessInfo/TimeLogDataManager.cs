@@ -33,9 +33,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
         {
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
-                List<TimeLog> timeLogs = TimeLogPersistence.ReadAll(connection);
-
-                return timeLogs;
+                return TimeLogPersistence.ReadAll(connection);
             }
         }
 

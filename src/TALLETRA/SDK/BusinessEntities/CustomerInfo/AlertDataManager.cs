@@ -69,8 +69,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<Alert> list = AlertPersistence.ReadAll(connection);
-				return list;
+				return AlertPersistence.ReadAll(connection);
 				
 			}
 		}

@@ -262,11 +262,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
 			{
 				// No child entities are owned by this class, so dirtiness comes only from the base
 				// flag.
-				bool isDirty = base.IsDirty;
-
-
-				
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 

@@ -44,9 +44,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.CustomerInfo
         {
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
-                List<Job> jobList = JobPersistence.ReadAll(connection);
-
-                return jobList;
+                return JobPersistence.ReadAll(connection);
             }
         }
 

@@ -156,9 +156,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 		{
 			get
 			{
-				bool hasChanged = base.IsDirty;
-
-				return hasChanged;
+				return base.IsDirty;
 			}
 		}
 		#endregion

@@ -217,9 +217,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
             get
             {
                 // No child objects are held, so only the base flag decides dirtiness.
-                bool result = base.IsDirty;
-
-                return result;
+                return base.IsDirty;
             }
         }
     }

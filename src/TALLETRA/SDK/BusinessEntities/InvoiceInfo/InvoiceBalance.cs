@@ -85,8 +85,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 		{
 			get
 			{
-				bool isDirty = base.IsDirty;
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 	}

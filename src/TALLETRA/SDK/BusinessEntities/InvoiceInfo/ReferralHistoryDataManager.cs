@@ -33,8 +33,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.InvoiceInfo
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<ReferralHistory> result = ReferralHistoryPersistence.ReadAll(connection);
-				return result;
+				return ReferralHistoryPersistence.ReadAll(connection);
 			}
 		}
 

@@ -155,8 +155,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo {
 		/// </summary>
 		public override bool IsDirty { 
 			get { 
-				bool isDirty = base.IsDirty;						
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 		#endregion

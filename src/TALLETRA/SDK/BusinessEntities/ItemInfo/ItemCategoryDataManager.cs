@@ -37,9 +37,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
         {
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
-                List<ItemCategory> itemCategoryList = ItemCategoryPersistence.ReadAll(connection);
-
-                return itemCategoryList;
+                return ItemCategoryPersistence.ReadAll(connection);
             }
         }
 

@@ -215,9 +215,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
         {
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
-                List<Item> itemList = ItemPersistence.ReadAll(connection);
-
-                return itemList;
+                return ItemPersistence.ReadAll(connection);
             }
         }
 

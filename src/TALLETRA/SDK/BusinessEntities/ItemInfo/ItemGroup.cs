@@ -184,9 +184,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 		{
 			get
 			{
-				bool isDirty = base.IsDirty;
-
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 	}

@@ -193,9 +193,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
 			get
 			{
 				// At present this only passes through the base flag.
-				bool isDirty = base.IsDirty;
-
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 	}

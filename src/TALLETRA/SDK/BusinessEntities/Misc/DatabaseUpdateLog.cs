@@ -217,9 +217,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 		{
 			get
 			{
-				bool isDirty = base.IsDirty;
-
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 	}

@@ -171,9 +171,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
         {
             get
             {
-                bool result = base.IsDirty;
-
-                return result;
+                return base.IsDirty;
             }
         }
         #endregion

@@ -342,8 +342,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 					maxLastUpdated = logEntry.LocalLastUpdatedTicks;
 				}
 			}
-			System.DateTime maxLastUpdatedDateTime = new System.DateTime(maxLastUpdated);
-			return maxLastUpdatedDateTime;
+			return new System.DateTime(maxLastUpdated);
 		}
 
 		public System.DateTime FindMaxRemoteLastUpdated()
@@ -356,8 +355,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.Misc
 					maxLastUpdated = logEntry.RemoteLastUpdatedTicks;
 				}
 			}
-			System.DateTime maxLastUpdatedDateTime = new System.DateTime(maxLastUpdated);
-			return maxLastUpdatedDateTime;
+			return new System.DateTime(maxLastUpdated);
 		}
 
         /// <summary>

@@ -37,9 +37,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ReportInfo
 		{
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				List<ReportTemplate> result = ReportTemplatePersistence.ReadAll(connection);
-	
-				return result;
+				return ReportTemplatePersistence.ReadAll(connection);
 			}
 		}
 		

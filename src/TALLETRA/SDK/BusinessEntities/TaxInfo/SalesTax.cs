@@ -173,9 +173,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo {
 		public override bool IsDirty {
 			get {
 
-				bool isDirty = base.IsDirty;
-
-				return isDirty;
+				return base.IsDirty;
 			}
 		}
 

@@ -180,9 +180,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo
 		{
 			get
 			{
-                bool result = base.IsDirty;
-
-				return result;
+                return base.IsDirty;
 			}
 		}
 

@@ -194,9 +194,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TaxInfo
         {
             get
             {
-                bool result = base.IsDirty;
-
-                return result;
+                return base.IsDirty;
             }
         }
         #endregion

@@ -158,8 +158,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo
         {
             get
             {
-                bool localIsDirty = base.IsDirty;
-                return localIsDirty;
+                return base.IsDirty;
             }
         }
     }

@@ -30,8 +30,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
 		public List<PaymentTerm> ReadPaymentTerms() {
 
 			using( ConnectionWrapper connection = Sql.GetConnection() ) {
-				List<PaymentTerm> itemList = PaymentTermPersistence.ReadAll( connection );
-				return itemList;
+				return PaymentTermPersistence.ReadAll( connection );
 			}
 
 		}

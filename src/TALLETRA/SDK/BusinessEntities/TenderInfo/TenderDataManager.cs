@@ -30,8 +30,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo {
 		public List<Tender> ReadTenders() {
 
 			using( ConnectionWrapper connection = Sql.GetConnection() ) {
-				List<Tender> itemList = TenderPersistence.ReadAll( connection );
-				return itemList;
+				return TenderPersistence.ReadAll( connection );
 			}
 
 		}

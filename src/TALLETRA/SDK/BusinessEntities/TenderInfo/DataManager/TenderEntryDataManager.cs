@@ -82,8 +82,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.TenderInfo.DataManager
             // not affect it.
             using (ConnectionWrapper conn = Sql.GetConnection())
             {
-                List<TenderEntry> tenderEntries = TenderEntryPersistence.ReadAll(conn);
-                return tenderEntries;
+                return TenderEntryPersistence.ReadAll(conn);
             }
         }
 
