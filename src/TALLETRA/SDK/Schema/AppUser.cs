@@ -24,7 +24,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.Int,
 			typeof(int),
 			false /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			true /* IsPrimaryKey */);
 
 		/// <summary>
@@ -36,7 +36,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.Bit,
 			typeof(bool),
 			false /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.Int,
 			typeof(int),
 			true /* IsAllowNull */,
-			true /* IsUnique */,
+			true /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -61,7 +61,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			typeof(string),
 			30,
 			true /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -74,7 +74,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			typeof(string),
 			60,
 			false /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -86,7 +86,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.Int,
 			typeof(int),
 			false /* IsAllowNull */,
-			true /* IsUnique */,
+			true /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -98,7 +98,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.Image,
 			typeof(Image),
 			true /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -111,7 +111,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			typeof(string),
 			Int32.MaxValue,
 			true /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.DateTime,
 			typeof(DateTime),
 			false /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -135,7 +135,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.DateTime,
 			typeof(DateTime),
 			true /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 
 		/// <summary>
@@ -147,7 +147,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 			SqlDbType.Timestamp,
 			typeof(byte[]),
 			false /* IsAllowNull */,
-			false /* IsUnique */,
+			false /* IsForeignKeyMember */,
 			false /* IsPrimaryKey */);
 	}
 }

@@ -13,9 +13,9 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 
 		public static readonly Field ID						= new Field(DatabaseTableName, "ID",						SqlDbType.Int,		typeof(int),		false, false, true);
 		/// <summary>
-		/// 2147483647 is int.MaxValue, which gives an NVarChar(max) column for the options XML.
+		/// int.MaxValue gives an NVarChar(max) column for the options XML.
 		/// </summary>
-		public static readonly Field AppointmentOptionsXML	= new Field(DatabaseTableName, "AppointmentOptionsXML",		SqlDbType.NVarChar,	typeof(string),		2147483647,	true);
+		public static readonly Field AppointmentOptionsXML	= new Field(DatabaseTableName, "AppointmentOptionsXML",		SqlDbType.NVarChar,	typeof(string),		int.MaxValue,	true);
 		/// <summary>
 		/// The last used numbers are stored as text up to 20 characters, so they can contain more
 		/// than digits.

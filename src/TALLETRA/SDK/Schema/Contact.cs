@@ -25,9 +25,9 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 		/// </summary>
 		public static readonly Field CustomInfoID = new Field("Contact", "CustomInfoID", SqlDbType.Int, typeof(int), true, true, false);		
 		/// <summary>
-		/// Length 2147483647 (int.MaxValue) marks an NVarChar(max) column, and notes may be null.
+		/// Length int.MaxValue marks an NVarChar(max) column, and notes may be null.
 		/// </summary>
-		public static readonly Field Notes = new Field("Contact", "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+		public static readonly Field Notes = new Field("Contact", "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
 		public static readonly Field DateCreated = new Field("Contact", "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
 		public static readonly Field LastUpdated = new Field("Contact", "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
 		/// <summary>

@@ -30,7 +30,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         public static readonly Field DefaultPaymentTermID = new Field("Customer", "DefaultPaymentTermID", SqlDbType.Int, typeof(Int32), true, true, false);
         public static readonly Field IsCreditLimit = new Field("Customer", "IsCreditLimit", SqlDbType.Bit, typeof(bool), false, false, false);
         public static readonly Field CreditLimit = new Field("Customer", "CreditLimit", SqlDbType.Money, typeof(decimal), false, false, false);
-        public static readonly Field Notes = new Field("Customer", "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field("Customer", "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field Picture = new Field("Customer", "Picture", SqlDbType.Image, typeof(System.Drawing.Image), true, false, false);
         public static readonly Field CustomInfoID = new Field("Customer", "CustomInfoID", SqlDbType.Int, typeof(Int32), true, true, false);
         public static readonly Field DateCreated = new Field("Customer", "DateCreated", System.Data.SqlDbType.DateTime, typeof(DateTime), false, false, false);

@@ -40,9 +40,9 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 		/// </summary>
 		public static readonly Field IsVoided = new Field("Invoice", "IsVoided", SqlDbType.Bit, typeof(bool), false, false, false);
 		/// <summary>
-		/// Length 2147483647 (int.MaxValue) marks an NVarChar(max) column.
+		/// Length int.MaxValue marks an NVarChar(max) column.
 		/// </summary>
-		public static readonly Field Notes = new Field("Invoice", "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+		public static readonly Field Notes = new Field("Invoice", "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
 		public static readonly Field DateCreated = new Field("Invoice", "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
 		public static readonly Field LastUpdated = new Field("Invoice", "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
 		/// <summary>

@@ -54,7 +54,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
 		/// <summary>
 		/// Defines the ReferralHistory.Notes field
 		/// </summary>
-		public readonly static Field Notes = new Field("ReferralHistory", "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+		public readonly static Field Notes = new Field("ReferralHistory", "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
 		 
 		/// <summary>
 		/// Defines the ReferralHistory.DateCreated field

@@ -17,7 +17,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         public static readonly Field IsActive = new Field(DatabaseTableName, "IsActive", SqlDbType.Bit, typeof(bool), false, false, false);
         public static readonly Field ResourceType_DefID = new Field(DatabaseTableName, "ResourceType_DefID", SqlDbType.Int, typeof(int), true, true, false);
         public static readonly Field Icon = new Field(DatabaseTableName, "Icon", SqlDbType.Image, typeof(System.Drawing.Image), true, false, false);
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field CustomInfoID = new Field(DatabaseTableName, "CustomInfoID", SqlDbType.Int, typeof(int), true, true, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);

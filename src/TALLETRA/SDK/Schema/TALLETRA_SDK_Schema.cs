@@ -89,9 +89,9 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         public static readonly Field Picture = new Field(DatabaseTableName, "Picture", SqlDbType.Image, typeof(System.Drawing.Image), true, false, false);
         public static readonly Field Icon = new Field(DatabaseTableName, "Icon", SqlDbType.Image, typeof(System.Drawing.Image), true, false, false);
         /// <summary>
-        /// 2147483647 is int.MaxValue, the length used for NVarChar(max) columns.
+        /// int.MaxValue is the length used for NVarChar(max) columns.
         /// </summary>
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
         public static readonly Field DBRowVersion = new Field(DatabaseTableName, "DBRowVersion", SqlDbType.Timestamp, typeof(byte[]), false, false, false);
@@ -133,7 +133,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         /// Optional because an undiscounted line has no reason.
         /// </summary>
         public static readonly Field DiscountReason_DefID = new Field(DatabaseTableName, "DiscountReason_DefID", SqlDbType.Int, typeof(int), true, true, false);
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
         public static readonly Field DBRowVersion = new Field(DatabaseTableName, "DBRowVersion", SqlDbType.Timestamp, typeof(byte[]), false, false, false);
@@ -158,7 +158,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         /// enforces that they add up to CustomerPayment.Amount.
         /// </summary>
         public static readonly Field Amount = new Field(DatabaseTableName, "Amount", SqlDbType.Money, typeof(decimal), false, false, false);
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
         public static readonly Field DBRowVersion = new Field(DatabaseTableName, "DBRowVersion", SqlDbType.Timestamp, typeof(byte[]), false, false, false);
@@ -186,7 +186,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         public static readonly Field Amount = new Field(DatabaseTableName, "Amount", SqlDbType.Money, typeof(decimal), false, false, false);
         public static readonly Field CustomerID = new Field(DatabaseTableName, "CustomerID", SqlDbType.Int, typeof(int), false, true, false);
         public static readonly Field AppUserID = new Field(DatabaseTableName, "AppUserID", SqlDbType.Int, typeof(int), false, true, false);
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
         public static readonly Field DBRowVersion = new Field(DatabaseTableName, "DBRowVersion", SqlDbType.Timestamp, typeof(byte[]), false, false, false);
@@ -219,7 +219,7 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         public static readonly Field IsInbound = new Field(DatabaseTableName, "IsInbound", SqlDbType.Bit, typeof(bool), false, false, false);
         public static readonly Field Subject = new Field(DatabaseTableName, "Subject", SqlDbType.NVarChar, typeof(string), 80, true, false, false);
         public static readonly Field AppUserID = new Field(DatabaseTableName, "AppUserID", SqlDbType.Int, typeof(int), false, true, false);
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);
         public static readonly Field DBRowVersion = new Field(DatabaseTableName, "DBRowVersion", SqlDbType.Timestamp, typeof(byte[]), false, false, false);
@@ -290,8 +290,8 @@ namespace TORSATRA.TALLETRA.SDK.Schema
         /// Required even when IsReminderSet is false, so a value such as 0 must be stored.
         /// </summary>
         public static readonly Field ReminderMinutes = new Field(DatabaseTableName, "ReminderMinutes", SqlDbType.Int, typeof(int), false, false, false);
-        public static readonly Field AdditionalInformation = new Field(DatabaseTableName, "AdditionalInformation", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
-        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), 2147483647, true, false, false);
+        public static readonly Field AdditionalInformation = new Field(DatabaseTableName, "AdditionalInformation", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
+        public static readonly Field Notes = new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(string), int.MaxValue, true, false, false);
         public static readonly Field CustomInfoID = new Field(DatabaseTableName, "CustomInfoID", SqlDbType.Int, typeof(int), true, true, false);
         public static readonly Field DateCreated = new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
         public static readonly Field LastUpdated = new Field(DatabaseTableName, "LastUpdated", SqlDbType.DateTime, typeof(DateTime), true, false, false);

@@ -42,11 +42,11 @@ namespace TORSATRA.TALLETRA.SDK.Schema {
             new Field(DatabaseTableName, "IsActive", SqlDbType.Bit, typeof(Boolean), false, false, false);
 
         /// <summary>
-        /// The length 2147483647 is int.MaxValue, the size used here for a Notes column with no
+        /// The length int.MaxValue is the size used here for a Notes column with no
         /// fixed limit.
         /// </summary>
         public static readonly Field Notes = 
-            new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(String), 2147483647, true, false, false);
+            new Field(DatabaseTableName, "Notes", SqlDbType.NVarChar, typeof(String), int.MaxValue, true, false, false);
 
         public static readonly Field DateCreated = 
             new Field(DatabaseTableName, "DateCreated", SqlDbType.DateTime, typeof(DateTime), false, false, false);
