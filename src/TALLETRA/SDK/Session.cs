@@ -354,7 +354,6 @@ namespace TORSATRA.TALLETRA.SDK
 				itemGroupDataManager						= null;
 				itemPriceLevelDataManager					= null;
 				synchronizationLogDataManager				= null;
-				synchronizationLogDataManager				= null;
 				reportTemplateDataManager					= null;
 				salesTaxDataManager							= null;
 				salesTaxGroupDataManager					= null;

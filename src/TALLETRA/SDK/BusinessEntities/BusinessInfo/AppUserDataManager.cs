@@ -26,7 +26,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
                 appUser = AppUserPersistence.Read(connection, appUserID);
                 List<AppUser> appUsers = new List<AppUser>();
                 appUsers.Add(appUser);
-                // Read di information
+                // Read the app user logins
                 PopulateAppUserLogins(appUsers);
             }
             return appUser;
@@ -37,7 +37,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
                 List<AppUser> appUsers = AppUserPersistence.ReadAll(connection);
-                // Read di information
+                // Read the app user logins
                 PopulateAppUserLogins(appUsers);
 
                 return appUsers;

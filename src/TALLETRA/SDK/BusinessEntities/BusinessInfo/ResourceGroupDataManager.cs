@@ -26,7 +26,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
                 resourceGroup = ResourceGroupPersistence.Read(connection, resourceGroupID);
                 List<ResourceGroup> resourceGroups = new List<ResourceGroup>();
                 resourceGroups.Add(resourceGroup);
-                // Read di information
+                // Read the resource group entries
                 PopulateResourceGroupEntries(resourceGroups);
             }
             return resourceGroup;
@@ -37,7 +37,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
                 List<ResourceGroup> resourceGroups = ResourceGroupPersistence.ReadAll(connection);
-                // Read di information
+                // Read the resource group entries
                 PopulateResourceGroupEntries(resourceGroups);
 
                 return resourceGroups;

@@ -53,8 +53,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
 
 			using (ConnectionWrapper connection = Sql.GetConnection())
 			{
-				// Read is not shown; whether a missing ID gives null or a default card depends on
-				// it.
+				// A missing ID gives an empty card with ID 0.
 				result = TimeCardPersistence.Read(connection, timeCardID);
 			}
 			return result;

@@ -151,7 +151,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.BusinessInfo
             set { if (this.id != value) { this.id = value; base.IsDirty = true; } }
         }
 
-        // foreign key to Customer table
+        // foreign key to Provider table
         public int ProviderID
         {
             get { return this.providerID; }

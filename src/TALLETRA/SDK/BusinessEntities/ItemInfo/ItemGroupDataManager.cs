@@ -27,7 +27,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
                 itemGroup = ItemGroupPersistence.Read(connection, itemGroupID);
                 List<ItemGroup> itemGroups = new List<ItemGroup>();
                 itemGroups.Add(itemGroup);
-                // Read di information
+                // Read the item group entries
                 PopulateItemGroupEntries(itemGroups);
             }
             return itemGroup;
@@ -38,7 +38,7 @@ namespace TORSATRA.TALLETRA.SDK.BusinessEntities.ItemInfo
             using (ConnectionWrapper connection = Sql.GetConnection())
             {
                 List<ItemGroup> itemGroups = ItemGroupPersistence.ReadAll(connection);
-                // Read di information
+                // Read the item group entries
                 PopulateItemGroupEntries(itemGroups);
 
                 return itemGroups;
