@@ -60,17 +60,7 @@ namespace TORSATRA.SqlDriver {
             catch
             {
                 // Undo this wrapper's share of the nesting, releasing the scope if this one owned it.
-                TransactionWrapper.counter--;
-                if (TransactionWrapper.counter <= 0)
-                {
-                    TransactionWrapper.counter = 0;
-                    if (TransactionWrapper.scope != null)
-                    {
-                        System.Transactions.TransactionScope ownedScope = TransactionWrapper.scope;
-                        TransactionWrapper.scope = null;
-                        ownedScope.Dispose();
-                    }
-                }
+                this.Dispose();
                 throw;
             }
         }
@@ -142,8 +132,12 @@ namespace TORSATRA.SqlDriver {
                         EventManager.TraceVerbose("TransactionWrapper.Dispose().  Counter={0} so NOT disposing of transaction scope object.", TransactionWrapper.counter);
                     }
 
-                    // The connection is released after the scope, whatever the nesting level.
-                    this.connectionWrapper.Dispose();
+                    // The connection is released after the scope, whatever the nesting level; it is
+                    // null when opening it failed in the constructor.
+                    if (this.connectionWrapper != null)
+                    {
+                        this.connectionWrapper.Dispose();
+                    }
                     this.connectionWrapper = null;
                 }
 
