@@ -123,7 +123,8 @@ namespace TORSATRA.Framework
 
 			string text = address;
 			if (text.Length > 0 && cityStateZip.Length > 0)
-				text += Environment.NewLine + cityStateZip;
+				text += Environment.NewLine;
+			text += cityStateZip;
 
 			if (text.Length > 0 && countryCode.Length > 0)
                 text += Environment.NewLine + countryCode;

@@ -69,6 +69,7 @@ namespace TORSATRA.Tests
             Assert.Equal(250.5m, read.CreditLimit);
             Assert.Equal(3, read.Picture.Width);
             Assert.Equal("Oslo", read.ContactInfo.City);
+            Assert.Equal("Oslo", read.Address);
             Assert.Equal("Ann Lee", read.FullName);
             Assert.Equal("vip", read.CustomInfo.CustomText1);
             Assert.Equal(DateTime.Today, read.DateCreated.Date);
