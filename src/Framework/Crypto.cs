@@ -58,8 +58,8 @@ namespace TORSATRA.Framework
             // False selects PKCS#1 v1.5 padding. RsaDecrypt must use the same setting, or
             // decryption fails.
             bool fOAEP = false;    // Use OAEP padding (PKCS#1 v.2) -- requires Windows XP or higher or, if Windows 98, Windows 98 Service Release 2 or higher.
-            // This assumes a 1024-bit key: a 128-byte modulus less the padding overhead gives 116
-            // bytes of plaintext per block. A larger key would still accept 116-byte blocks.
+            // A 1024-bit key's 128-byte modulus less the padding overhead gives 116 bytes of
+            // plaintext per block. The 2048-bit keys GenerateRsaKeys makes accept them too.
             int blockSize = 116; // Block size: 1024/8 - 12.
 
             RSACryptoServiceProvider provider;
@@ -69,9 +69,9 @@ namespace TORSATRA.Framework
 
             List<byte> result = new List<byte>();
 
-            // Each plaintext block of up to 116 bytes becomes one 128-byte cipher block. For
-            // example, 300 bytes gives 3 blocks, or 384 output bytes. Empty input gives an empty
-            // result.
+            // Each plaintext block of up to 116 bytes becomes one cipher block of the modulus
+            // size. For example, 300 bytes gives 3 blocks, or 768 output bytes with a 2048-bit
+            // key. Empty input gives an empty result.
             for (int i = 0; i < dataToEncrypt.Length; i += blockSize)
             {
 
@@ -272,9 +272,9 @@ namespace TORSATRA.Framework
         {
             RSACryptoServiceProvider provider;
 
-            // The key size must match the 116 and 128 block sizes used by RsaEncrypt and
-            // RsaDecrypt.
-            provider = new RSACryptoServiceProvider(1024);
+            // RsaEncrypt's 116-byte blocks fit this key size, and RsaDecrypt takes its block
+            // size from the key.
+            provider = new RSACryptoServiceProvider(2048);
 
             xmlPublicKey = provider.ToXmlString(false);
             // The private XML includes all key parameters and must be kept apart from the public
@@ -337,9 +337,10 @@ namespace TORSATRA.Framework
                 string xmlPrivateKey)
         {
             bool fOAEP = false;    // Use OAEP padding (PKCS#1 v.2) -- requires Windows XP or higher or, if Windows 98, Windows 98 Service Release 2 or higher.
-            // Each 1024-bit cipher block is 128 bytes. Input not a multiple of 128 leaves a short
-            // final block, which makes Decrypt throw.
-            int blockSize = 128; // Block size: 1024/8 (If using 512-bit key, blockSize = 64.)
+            // Each cipher block is the key's modulus size: 128 bytes for a 1024-bit key, 256 for
+            // 2048 bits. Input not a multiple of it leaves a short final block, which makes
+            // Decrypt throw.
+            int blockSize; // Block size: the key size / 8.
 
             List<byte> decryptedData = new List<byte>();
 
@@ -350,6 +351,7 @@ namespace TORSATRA.Framework
             try
             {
                 provider.FromXmlString(xmlPrivateKey);
+                blockSize = provider.KeySize / 8;
 
                 for (int i = 0; i < dataToDecrypt.Length; i += blockSize)
                 {

@@ -13,6 +13,9 @@ namespace TORSATRA.Tests
             string publicKey, privateKey, riKey, riIv;
             Crypto.GenerateRsaKeys(out publicKey, out privateKey);
             Crypto.GenerateRiKeys(out riKey, out riIv);
+            RSACryptoServiceProvider key = new RSACryptoServiceProvider();
+            key.FromXmlString(publicKey);
+            Assert.Equal(2048, key.KeySize);
             // 70 characters are 140 UTF-16 bytes: two RSA blocks.
             string text = new string('x', 60) + "Grüße 0123";
 
