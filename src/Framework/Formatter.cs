@@ -295,9 +295,10 @@ namespace TORSATRA.Framework
 		/// </summary>
 		public static string FormatSqlDateTime(DateTime dateTime)
 		{
-			// The SQL literal uses a fixed pattern with colon-separated milliseconds, so it does
-			// not depend on the current culture.
-			return "'" + dateTime.ToString("yyyyMMdd HH:mm:ss:fff") + "'";
+			// The SQL literal uses a fixed pattern with colon-separated milliseconds, written with
+			// the invariant culture's separators and calendar, so it does not depend on the current
+			// culture.
+			return "'" + dateTime.ToString("yyyyMMdd HH:mm:ss:fff", CultureInfo.InvariantCulture) + "'";
 		}
 
 		/// <summary>
@@ -403,7 +404,7 @@ namespace TORSATRA.Framework
 		/// </summary>
 		public static string FormatShortDayOfWeek(DayOfWeek dayOfWeek)
 		{
-            return dayOfWeek.ToString("f");
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedDayName(dayOfWeek);
 		}
 
 		/// <summary>
@@ -513,8 +514,9 @@ namespace TORSATRA.Framework
 		{
 			DateTime date = defaultDate;
 			// TryParse overwrites the out value with DateTime.MinValue on failure, so defaultDate
-			// is not what comes back for bad text.
-			DateTime.TryParse(text, null /*current*/, DateTimeStyles.AssumeLocal, out date);
+			// is put back for bad text.
+			if (!DateTime.TryParse(text, null /*current*/, DateTimeStyles.AssumeLocal, out date))
+				date = defaultDate;
 			return date;
 		}
 
@@ -525,7 +527,8 @@ namespace TORSATRA.Framework
 		{
 			DateTimeFormatInfo dtfi = new CultureInfo("en-US", false).DateTimeFormat;
 			DateTime date = DateTime.Today;
-			DateTime.TryParse(text, dtfi, DateTimeStyles.AssumeLocal, out date);
+			if (!DateTime.TryParse(text, dtfi, DateTimeStyles.AssumeLocal, out date))
+				date = DateTime.Today;
 			return date;
 		}
 		
@@ -593,8 +596,7 @@ namespace TORSATRA.Framework
 				}
 			}
 
-			// The return value is always true, whatever the accumulated result.
-			return true;
+			return result;
 		}
 
 		/// <summary>
@@ -606,8 +608,8 @@ namespace TORSATRA.Framework
 			string separator = String.Empty;
 			int count = 0;
 
-			// A run is closed when a clear bit follows it. Its end is shown only for runs of two
-			// or more: bits 0-2 and 4 give "1-3,5".
+			// A run is closed when a clear bit follows it or the field ends. Its end is shown only
+			// for runs of two or more: bits 0-2 and 4 give "1-3,5".
 			for (int i = 0; i < 32; i++)
 			{
 				if (MathUtility.TestBit(bitField, i))
@@ -627,6 +629,11 @@ namespace TORSATRA.Framework
 					}
 					count = 0;
 				}
+			}
+
+			if (count > 1)
+			{
+				text += "-32";
 			}
 
 			return text;
@@ -666,7 +673,7 @@ namespace TORSATRA.Framework
 				}
 			}
 
-			return true;
+			return result;
 		}
 
 		/// <summary>
@@ -763,7 +770,7 @@ namespace TORSATRA.Framework
 				}
 			}
 
-			return true;
+			return result;
 		}
 
 		/// <summary>
